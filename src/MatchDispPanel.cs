@@ -1,0 +1,163 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class MatchDispPanel : MonoBehaviour
+{
+    public GameObject NWM;
+    public GameObject[] textObjs;
+    public Color32 colorOpenMatch;
+    public Color32 colorPrivateMatch;
+    public GameObject nextPageButton;
+    public GameObject prevPageButton;
+    public GameObject pagenumbertext;
+    public Sprite rArrowActive;
+    public Sprite lArrowActive;
+    public Sprite rArrowSleep;
+    public Sprite lArrowSleep;
+    private int nowpage;
+    private int maxpage;
+
+    public MatchDispPanel()
+    {
+        maxpage = 1;
+    }
+
+    public virtual void Start()
+    {
+    }
+
+    public virtual void CanvaReset(bool returntostate)
+    {
+        nowpage = 0;
+        maxpage = 1;
+        AffectSpriteToButton(prevPageButton, lArrowSleep);
+        EnableButton(prevPageButton, false);
+        AffectSpriteToButton(nextPageButton, rArrowSleep);
+        EnableButton(nextPageButton, false);
+        refreshPageTracker();
+        transform.gameObject.SetActive(returntostate);
+    }
+
+    public virtual void DisplayMatches(string[] matchesArray)
+    {
+        AffectSpriteToButton(nextPageButton, rArrowSleep);
+        EnableButton(nextPageButton, false);
+        if (nowpage == 0)
+        {
+            AffectSpriteToButton(prevPageButton, lArrowSleep);
+            EnableButton(prevPageButton, false);
+        }
+        else
+        {
+            AffectSpriteToButton(prevPageButton, lArrowActive);
+            EnableButton(prevPageButton, true);
+        }
+        int num1 = Mathf.Min(((Array)textObjs).Length, ((Array)matchesArray).Length);
+        for (int i = 0; i < num1; i++)
+        {
+            Text component = textObjs[i].GetComponent<Text>();
+            string text = "........0000";
+            if ((object)matchesArray[i] != null)
+            {
+                text = matchesArray[i];
+            }
+            if (text == String.Empty)
+            {
+                text = "........0000";
+            }
+            string text2 = text.Remove(0, text.Length - 3);
+            string text3 = text.Substring(8, 1);
+            text = text.Substring(0, text.Length - 4);
+            if (text3 == "0")
+            {
+                ((Component)textObjs[i].transform.parent).SendMessage("AffectButtonSprite", 0);
+            }
+            else if (text3 == "1")
+            {
+                ((Component)textObjs[i].transform.parent).SendMessage("AffectButtonSprite", 1);
+            }
+            else if (text3 == "2")
+            {
+                ((Component)textObjs[i].transform.parent).SendMessage("AffectButtonSprite", 2);
+            }
+            else if (text3 == "3")
+            {
+                ((Component)textObjs[i].transform.parent).SendMessage("AffectButtonSprite", 3);
+            }
+            else
+            {
+                ((Component)textObjs[i].transform.parent).SendMessage("AffectButtonSprite", 4);
+                text2 = "001";
+            }
+            ((Component)textObjs[i].transform.parent).SendMessage("AssignOriginalName", RuntimeServices.op_Addition(RuntimeServices.op_Addition(text, String.Empty), text2));
+            if (text2 == "000")
+            {
+                component.text = text;
+                component.color = (Color)colorOpenMatch;
+            }
+            else
+            {
+                component.text = text;
+                component.color = (Color)colorPrivateMatch;
+            }
+        }
+    }
+
+    public virtual void NextPageExists()
+    {
+        AffectSpriteToButton(nextPageButton, rArrowActive);
+        EnableButton(nextPageButton, true);
+    }
+
+    public virtual void GoToNextPage()
+    {
+        nowpage++;
+        refreshPageTracker();
+        NWM.SendMessage("AskMatchList", nowpage);
+    }
+
+    public virtual void GoToPrevPage()
+    {
+        if (nowpage > 0)
+        {
+            nowpage--;
+            refreshPageTracker();
+            NWM.SendMessage("AskMatchList", nowpage);
+        }
+    }
+
+    public virtual void AffectSpriteToButton(GameObject thebutton, Sprite thesprite)
+    {
+        Image component = thebutton.GetComponent<Image>();
+        component.sprite = thesprite;
+    }
+
+    public virtual void EnableButton(GameObject thebutton, bool onoff)
+    {
+        Button component = thebutton.GetComponent<Button>();
+        ((Selectable)component).interactable = onoff;
+    }
+
+    public virtual void refreshPageTracker()
+    {
+        Text component = pagenumbertext.GetComponent<Text>();
+        int num1 = nowpage + 1;
+        if (maxpage < num1)
+        {
+            maxpage = num1;
+        }
+        component.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(String.Empty, num1), "/"), maxpage);
+    }
+
+    public virtual void Update()
+    {
+    }
+
+    public virtual void Main()
+    {
+    }
+}
