@@ -488,6 +488,16 @@ public void ClickFromOutside (float bplaunchpow) {
 	else LocalLaunch();
 }
 
+public void PlacePlayStone (Vector3 pos) {
+	if (loaded) playStone.position = pos;
+}
+
+public void Launch (float fraction) {
+	if (!loaded) return;
+	slingVal = fraction;
+	LocalLaunch();
+}
+
 public void freePlayer () {
 
 	if (myLocalPlayer != null) myLocalPlayer.SendMessage("Imfree",mycolor);

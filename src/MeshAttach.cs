@@ -58,9 +58,7 @@ public class MeshAttach : MonoBehaviour
                 }else
                 {
                     combine[1].mesh = mesh2Attach.sharedMesh;
-                    // mesh2Attach is placed with this object's matrix rather than with the matrix
-                    // of its own transform.
-                    combine[1].transform = transform.localToWorldMatrix;
+                    combine[1].transform = mesh2Attach.transform.localToWorldMatrix;
 
                 }
                 

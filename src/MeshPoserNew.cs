@@ -414,7 +414,7 @@ public class MeshPoserNew : MonoBehaviour
 		switch (wrap)
 		{
 		case 3:
-			for (j = 0; j < playingArray.Length - 1; j++)
+			for (j = 0; j < playingArray.Length - 1; j += 2)
 			{
 				if (!invert)
 				{

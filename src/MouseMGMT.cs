@@ -36,6 +36,25 @@ public class MouseMGMT : MonoBehaviour
 
 	public virtual void Update()
 	{
+		if ((Input.mousePosition - mouseoldpos).magnitude > mouseThresold)
+		{
+			mouseoldpos = Input.mousePosition;
+			RaycastHit hov = default(RaycastHit);
+			Transform hovered = Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hov) ? hov.transform : null;
+			if (hovered != activeObj)
+			{
+				if (!hovempty && activeObj)
+				{
+					activeObj.SendMessage("Deactivate", SendMessageOptions.DontRequireReceiver);
+				}
+				activeObj = hovered;
+				hovempty = hovered == null;
+				if (!hovempty)
+				{
+					activeObj.SendMessage("Activate", SendMessageOptions.DontRequireReceiver);
+				}
+			}
+		}
 		if (Input.GetMouseButtonDown(0))
 		{
 			RaycastHit hit = default(RaycastHit);

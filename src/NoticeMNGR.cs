@@ -266,9 +266,9 @@ public class NoticeMNGR : UnityEngine.MonoBehaviour
 
     public virtual void ReadyDecoWinNotice()
     {
-        this.pinOk.SetActive(true);
+        this.pinOk.SetActive(false);
         this.pinDontQuit.SetActive(false);
-        this.pinDeco.SetActive(false);
+        this.pinDeco.SetActive(true);
         this.pinVote.SetActive(false);
         RandomPinColor(this.pinDeco);
         this.stickyBoxCol.SetActive(true);

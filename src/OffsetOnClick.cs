@@ -298,7 +298,7 @@ public class OffsetOnClick : UnityEngine.MonoBehaviour
 
             else
             {
-                this.rendC.material.mainTextureOffset = (this.rendC.material.mainTextureOffset + ((this.step * neg) * this.fixedSlide));
+                this.rendC.material.mainTextureOffset = (this.rendC.material.mainTextureOffset + ((steps * neg) * this.fixedSlide));
             }
         }
 
@@ -311,7 +311,7 @@ public class OffsetOnClick : UnityEngine.MonoBehaviour
 
             else
             {
-                this.rendC.material.mainTextureOffset = ((this.step * neg) * this.fixedSlide);
+                this.rendC.material.mainTextureOffset = ((steps * neg) * this.fixedSlide);
             }
         }
     }

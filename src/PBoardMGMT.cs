@@ -38,7 +38,7 @@ public class PBoardMGMT : MonoBehaviour
 		int  col = cell % VColumns;
 		int  row = (cell - col) / VColumns;
 		tgt.sharedMaterial.mainTextureScale = new Vector2 (scaleX , scaleY );
-		tgt.sharedMaterial.mainTextureOffset = new Vector2 (scaleY * col , scaleX * row);
+		tgt.sharedMaterial.mainTextureOffset = new Vector2 (scaleX * col , scaleY * row);
 	}
 	
 	public virtual void  Start (){

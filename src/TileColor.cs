@@ -18,7 +18,7 @@ public class TileColor : MonoBehaviour {
 		meshcolors = new Color[mesh.vertexCount];
 VColorFill(Color.white);
 }
-	public void InitColors ( Color32[] gridColors) {
+	public void InitPlayerColor ( Color32[] gridColors) {
 		colorRed = gridColors[0];
 		colorBlue = gridColors[1];
 		colorYellow = gridColors[2];

@@ -1,8 +1,7 @@
 /*
  * Moves and turns an object with sine motion around the position and rotation captured in Start.
  * Each frame, Update can run a continuous sway (autoAnim), start a damped one-off rotation wiggle
- * at random intervals (randomAnim), or start one on demand (testwiggle). The wiggle coroutine
- * overwrites the rotMove field, so the continuous sway uses the wiggle's scaled vector afterwards.
+ * at random intervals (randomAnim), or start one on demand (testwiggle).
  * Both motions set the rotation relative to orirot.
  */
 using System;
@@ -48,6 +47,7 @@ public class wiggleSin : MonoBehaviour
             yield return null;
         }
         wiggling = true;
+        Vector3 rotMove;
         // The integer part of x picks the axis: 3 gives z, 2 gives y, anything else gives x. The
         // fractional part scales 360 degrees, so 3.009 turns about z by up to roughly 3.24
         // degrees.
