@@ -13,9 +13,8 @@ public class AnimOnce : MonoBehaviour
 	
 	public virtual void PlayOnce()
 	{
-		string clipname = anim.clip.name;
-		anim[clipname].wrapMode = WrapMode.Once;
-		anim[clipname].normalizedTime = 0;
-		anim.Play(clipname);
+		anim.Stop();
+		anim.Play();
+		anim[anim.clip.name].wrapMode = WrapMode.Once;
 	}
 }

@@ -120,7 +120,7 @@ public class GameArrayGizmo : MonoBehaviour
 		yield return new WaitForSeconds(delay);
 		
 		if (special)
-			guysMNGR.SendMessage("QueueSign", 0);
+			guysMNGR.SendMessage("QueueSign", (object) 0);
 		
 		int winner = CheckRow(laneindex);
 		if (winner > 1)

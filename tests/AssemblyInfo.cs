@@ -1,0 +1,2 @@
+// The engine is one static world: tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
