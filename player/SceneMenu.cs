@@ -286,32 +286,28 @@ public static partial class Scenes
 		game.sono = sono.transform;
 		mouse.sono = sono.transform;
 
-		// The croc's costume mesh (moved under the croc once the table exists).
+		// The croc's costume mesh (moved under the croc in WireMenuArea).
 		GameObject crocoMesh = MenuArt("CrocoMesh", null, new Vector3(0, 0, 4), Color.green);
 		crocoMesh.AddComponent<OffsetOnClick>();
 		game.CrocoMesh = crocoMesh.transform;
 
-		// The shields: posters, flipchart, launch button, exit door.
+		// The shields: posters, flipchart, launch button (placed in WireMenuArea), exit door.
 		game.shieldPoster = MenuShield("PosterShield", new Vector3(0, 1.5f, 5.7f), new Vector3(8.6f, 1.4f, 1.4f));
 		game.shieldFlipchart = MenuShield("FlipchartShield", new Vector3(-4.5f, 1.3f, 1.3f), new Vector3(1.6f, 2, 0.6f));
-		game.shieldButton1 = MenuShield("ButtonShield", new Vector3(0, 0.3f, -2), new Vector3(0.6f, 0.6f, 0.6f));
+		game.shieldButton1 = MenuShield("ButtonShield", Vector3.zero, new Vector3(0.6f, 0.6f, 0.6f));
 		game.shieldExit = MenuShield("ExitShield", new Vector3(5.2f, 1.1f, 4.6f), new Vector3(1.4f, 2.4f, 1.4f));
 		return game;
 	}
 
 	static void WireMenuArea(GameMGMT game)
 	{
-		Transform pad = Host.Find("LaunchPad")?.transform;
+		Transform pad = Make.Find("LaunchPad").transform;
 		Make.Find<flipchartMGMT>("Flipchart").lpadMNGR = pad;
 		Make.Find<ActionOnClick>("SpeedButton").laneMNGR = pad;
 		Make.Find<ActionOnClick>("ResetButton").laneMNGR = pad;
-		GameObject launch = Host.Find("LaunchButton");
-		if (launch != null)
-		{
-			Collider c = launch.GetComponent<Collider>();
-			game.shieldButton1.GetComponent<BoxCollider>().center = launch.transform.TransformPoint(c != null ? c.center : Vector3.zero) + new Vector3(0, 5, 0);
-		}
-		GameObject croco = Host.Find("Croco");
-		if (croco != null) { game.CrocoMesh.SetParent(croco.transform, false); game.CrocoMesh.localPosition = Vector3.zero; }
+		GameObject launch = Make.Find("LaunchButton");
+		game.shieldButton1.GetComponent<BoxCollider>().center = launch.transform.TransformPoint(launch.GetComponent<Collider>().center) + new Vector3(0, 5, 0);
+		game.CrocoMesh.SetParent(Make.Find("Croco").transform, false);
+		game.CrocoMesh.localPosition = Vector3.zero;
 	}
 }

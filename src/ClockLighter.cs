@@ -76,16 +76,16 @@ public class ClockLighter : MonoBehaviour {
 			if(light == 5){greenlight.SendMessage("ScaleTexture", 7);}
 		}
 		public void LightOff (int light){
-			if(light == 2){redlight.SendMessage("ScaleTexture", 0);}
-			if(light == 3){bluelight.SendMessage("ScaleTexture", 0);}
-			if(light == 4){yellowlight.SendMessage("ScaleTexture", 0);}
-			if(light == 5){greenlight.SendMessage("ScaleTexture", 0);}
+			if(light == 2){redlight.SendMessage("ScaleTexture", (object)0);}
+			if(light == 3){bluelight.SendMessage("ScaleTexture", (object)0);}
+			if(light == 4){yellowlight.SendMessage("ScaleTexture", (object)0);}
+			if(light == 5){greenlight.SendMessage("ScaleTexture", (object)0);}
 		}
 		public void AllLightsOff (){
-			redlight.SendMessage("ScaleTexture", 0);
-			bluelight.SendMessage("ScaleTexture", 0);
-			yellowlight.SendMessage("ScaleTexture", 0);
-			greenlight.SendMessage("ScaleTexture", 0);
+			redlight.SendMessage("ScaleTexture", (object)0);
+			bluelight.SendMessage("ScaleTexture", (object)0);
+			yellowlight.SendMessage("ScaleTexture", (object)0);
+			greenlight.SendMessage("ScaleTexture", (object)0);
 		}
 	
 	public IEnumerator PlayOnlineCoucou (int thecol) {

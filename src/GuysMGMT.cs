@@ -335,7 +335,7 @@ public class GuysMGMT : MonoBehaviour
 		//FLAG1
 		if (flagscol.x == 1)
 			{
-				guy2Drapeau.SendMessage("ScaleTextureShared",0);
+				guy2Drapeau.SendMessage("ScaleTextureShared",(object)0);
 				guy2script.PlayDrapeau();
 			}
 		if (flagscol.x == 2)
@@ -358,7 +358,7 @@ public class GuysMGMT : MonoBehaviour
 		
 		if (flagscol.y == 1)
 			{
-				guy2Drapeau2.SendMessage("ScaleTextureShared",0);
+				guy2Drapeau2.SendMessage("ScaleTextureShared",(object)0);
 				guy2script.PlayDrapeauDouble();
 			}
 		if (flagscol.y == 2)
@@ -425,11 +425,11 @@ public class GuysMGMT : MonoBehaviour
 			break;
 			case 2:
 				panneauGuy1.SendMessage("ShowPose", 10);
-				panneauGuy1.SendMessage("ScaleTexture", 0);
+				panneauGuy1.SendMessage("ScaleTexture", (object)0);
 			break;
 			case 1:
 				panneauGuy1.SendMessage("ShowPose", 9);
-				panneauGuy1.SendMessage("ScaleTexture", 0);
+				panneauGuy1.SendMessage("ScaleTexture", (object)0);
 			break;
 			case 0:
 			default:

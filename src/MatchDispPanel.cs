@@ -73,7 +73,7 @@ public class MatchDispPanel : MonoBehaviour
             text = text.Substring(0, text.Length - 4);
             if (text3 == "0")
             {
-                ((Component)textObjs[i].transform.parent).SendMessage("AffectButtonSprite", 0);
+                ((Component)textObjs[i].transform.parent).SendMessage("AffectButtonSprite", (object)0);
             }
             else if (text3 == "1")
             {

@@ -56,7 +56,7 @@ public class onlineboard : MonoBehaviour
                 // OnMouseDown runs as a coroutine here, so AskMatchList goes out one second after
                 // the other messages rather than in the same frame.
                 yield return new WaitForSeconds(1);
-                NetworkMGMT.SendMessage("AskMatchList", 0);
+                NetworkMGMT.SendMessage("AskMatchList", (object)0);
             }
         }
         else if (action == 0) {

@@ -58,11 +58,11 @@ public class J22OnlineTurnCallsTest
 	}
 	static GameObject Peer(string n, Transform p = null) { GameObject g = Obj(n, p); g.AddComponent<Probe>(); return g; }
 	static void Set(object o, string field, object v) { o.GetType().GetField(field).SetValue(o, v); }
-	static void Camera() { GameObject c = Obj("Main Camera"); c.tag = "MainCamera"; c.AddComponent<Camera>(); }
+	static void MainCamera() { GameObject c = Obj("Main Camera"); c.tag = "MainCamera"; c.AddComponent<Camera>(); }
 	internal static T Get<T>(string n) { return Host.Find(n).GetComponent<T>(); }
 	internal static GameObject Find(string n) { return Host.Find(n); }
 	internal static Vector2 Off(string n) { return Get<Renderer>(n).sharedMaterial.mainTextureOffset; }
-	internal static void Near(float want, float got) { Assert.Equal(want, got, 2); }
+	internal static void Near(float want, float got) { Assert.Equal(want, got, 0.005); }
 	static int Count(TestScene s, string text) { return s.Output.Split('\n').Count(l => l.Contains(text)); }
 
 	/// <summary>The grid, the cuckoo and the stone prefabs (one a colour, asleep under an inactive holder) under gm.</summary>
@@ -89,7 +89,7 @@ public class J22OnlineTurnCallsTest
 	/// <summary>The launch pad under GameMNGR (flipchart and launch button are the GameMNGR peer), the network player, the chrono.</summary>
 	internal static void Pad()
 	{
-		Camera();
+		MainCamera();
 		GameObject gm = Peer("GameMNGR");
 		GameObject pad = Obj("LaunchPad", gm.transform);
 		pad.AddComponent<AudioSource>();
@@ -102,7 +102,7 @@ public class J22OnlineTurnCallsTest
 		lp.myLocalPlayer = Peer("Player").transform;
 		lp.defaultStonePos = new Vector3(1.575f, 0, -13);
 		lp.gridColors = Colors;
-		lp.RemoteGaugeColor = Color.grey;
+		lp.RemoteGaugeColor = new Color32(128, 128, 128, 255);
 		GameObject ch = Obj("Chrono", gm.transform);
 		ch.AddComponent<AudioSource>();
 		chronoMGMT chrono = ch.AddComponent<chronoMGMT>();
@@ -123,7 +123,7 @@ public class J22OnlineTurnCallsTest
 		Transform stone = Find("BlueStone(Clone)").transform;
 		Near(1.575f, stone.position.x);
 		Near(-13, stone.position.z);
-		Assert.Equal(Color.grey, Get<Renderer>("Gauge").sharedMaterial.GetColor("_ColorI"));
+		Assert.Equal((Color)pad.GetComponent<LpadMGMT>().RemoteGaugeColor, Get<Renderer>("Gauge").sharedMaterial.GetColor("_ColorI"));
 		pad.SendMessage("CountDownProgressIs", 0.95f);
 		pad.SendMessage("CtxCmdAreYouLoaded", Find("Player").transform);
 		pad.SendMessage("LanePingDelivered", 17);
@@ -178,7 +178,7 @@ public class J22OnlineTurnCallsTest
 			GameObject b = Obj(c[i] + "button", clock.transform);
 			b.AddComponent<AudioSource>();
 			clockbutton cb = b.AddComponent<clockbutton>();
-			Make.Anim(b, 0.2f, "button-updown", "button-broken");
+			Make.Anim(b, 1f, "button-updown", "button-broken");
 			cb.unite = Rend(c[i] + "digit", b.transform).transform;
 			cb.coucouMGMT = cm.transform;
 			cb.clockLighter = clock.transform;
@@ -317,7 +317,7 @@ public class J22OnlineTurnCallsTest
 	/// <summary>The exit door and its host notice poster (in front of the camera) with the notice's pins, texts and buttons.</summary>
 	internal static void Door()
 	{
-		Camera();
+		MainCamera();
 		GameObject gm = Peer("GameMNGR");
 		Transform cam = Find("Main Camera").transform;
 		GameObject poster = Obj("HostNotice", cam);

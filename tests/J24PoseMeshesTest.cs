@@ -32,7 +32,7 @@ public class J24PoseMeshesTest
 		var scene = new TestScene(() =>
 		{
 			pn = Poser<MeshPoserNew>("New", p => { p.poses = new[] { "0", "1,2", "x" }; p.anims = new string[0]; p.submeshes = new int[3]; p.maxSubmeshes = 3; p.findSubMeshesBySep = true; });
-			po = Poser<MeshPoser>("Poser", p => { p.poses = new[] { "0", "2" }; p.anims = new[] { "0,1,1,1", "2,1" }; p.submeshes = new[] { 0, 2, 4 }; p.startAtPose0 = true; });
+			po = Poser<MeshPoser>("Poser", p => { p.poses = new[] { "0", "2" }; p.anims = new[] { "0,1,1,1", "1,1" }; p.submeshes = new[] { 0, 2, 4 }; p.startAtPose0 = true; });
 			old = Poser<MeshPoserold>("Old", p => { p.poses = new[] { "1,12,0,x" }; p.check = p.refresh = true; });
 			an = Poser<MeshAnim>("Anim", p => { p.submeshes = new[] { 0, 2, 4 }; p.checkAnim = true; });
 			m2e = Poser<MeshM2E>("M2E", p => { p.submeshes = new int[3]; p.detectSubMeshes = p.looping = true; p.speed = 10; });
@@ -54,12 +54,13 @@ public class J24PoseMeshesTest
 		Assert.Equal("111000", Shown(po));
 		po.SendMessage("SwitchAnim"); Assert.Equal("000011", Shown(po));
 		po.SendMessage("SwitchAnim"); scene.Run(0.05f); Assert.Equal("111000", Shown(po));
-		scene.Run(0.1f); Assert.Equal("001110", Shown(po));
+		scene.Run(0.1f); Assert.Equal("000011", Shown(po));
 		scene.Run(0.1f); Assert.Equal("111000", Shown(po));
 		// MeshAnim steps through every pose each frameTime; M2E picks the pose from the clock
 		Assert.Equal("000011", Shown(an));
 		scene.Run(0.1f); Assert.Equal("111000", Shown(an));
 		int pose = Mathf.FloorToInt(Mathf.Repeat(Time.time * 10, 3));
 		Assert.Equal(new[] { "111000", "001110", "000011" }[pose], Shown(m2e));
+		Assert.DoesNotContain("Error", scene.Output);
 	}
 }
