@@ -93,7 +93,7 @@ public static partial class Scenes
 		lpad.pierres = stones;
 		lpad.defaultStonePos = new Vector3(4.5f * 0.35f, 0, -1.5f);
 		lpad.minPow = 1;
-		lpad.throwPow = 7;
+		lpad.throwPow = 8;
 		lpad.grid = grid.transform;
 		lpad.launchsound = Make.Sound("launch", 0.5f);
 		lpad.lanesound = Make.Sound("lane", 0.1f);

@@ -191,10 +191,10 @@ public class ClockLighter : MonoBehaviour {
 	
 		UncompressVec(countserv);
 		
-		redbutton.SendMessage("OnlineSync",countvec.x);
-		bluebutton.SendMessage("OnlineSync",countvec.y);
-		yellowbutton.SendMessage("OnlineSync",countvec.z);
-		greenbutton.SendMessage("OnlineSync",countvec.w);
+		redbutton.SendMessage("OnlineSync",(int)countvec.x);
+		bluebutton.SendMessage("OnlineSync",(int)countvec.y);
+		yellowbutton.SendMessage("OnlineSync",(int)countvec.z);
+		greenbutton.SendMessage("OnlineSync",(int)countvec.w);
 		}
 	public void UncompressVec (int compVec) {
 		

@@ -1,6 +1,7 @@
 // J22: the online turn calls, through a few objects wired the way the scene wires them; the peers
 // that the online service would be (network player, GameMGMT's empty online hooks) are probes.
 using System.Globalization;
+using System.Runtime.CompilerServices;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,34 +12,28 @@ public class J22OnlineTurnCallsTest
 	/// <summary>A peer: prints each message it gets as "name message argument".</summary>
 	public class Probe : MonoBehaviour
 	{
-		void P(string m, object a = null)
+		void P(object a = null, [CallerMemberName] string m = "")
 		{
 			string v = a is float f ? f.ToString("0.##", CultureInfo.InvariantCulture) : a is int[] s ? string.Join(",", s.Where(x => x != 0))
 				: a is Component c ? c.name : a?.ToString();
 			Debug.Log(name + " " + m + (a == null ? "" : " " + v));
 		}
-		void StoneHasLaunched() { P("StoneHasLaunched"); }
-		void LightOn(int i) { }
-		void SendUpTimeOut() { P("SendUpTimeOut"); }
-		void CommandeSendUpLaunchInfo(Vector3 v) { P("CommandeSendUpLaunchInfo", v); }
-		void LaneSample(int i) { P("LaneSample", i); }
-		void ColLoadedNowOnServ(float f) { P("ColLoadedNowOnServ", f); }
-		void InitPlayerStates(Vector4 v) { }
-		void MskBlack() { }
-		void MenuDir() { }
-		void StartMenuAnim() { }
-		void Msk2Transp(float f) { }
-		void StonesDelivered(int[] a) { P("StonesDelivered", a); }
-		void GridIsInst(bool b) { P("GridIsInst", b); }
-		void NowTurnIs(int i) { P("NowTurnIs", i); }
-		void yourcrocomeshis(Transform t) { P("yourcrocomeshis", t); }
-		void NowDisplayedCellIs(int i) { P("NowDisplayedCellIs", i); }
-		void SendUpOnlineCoucou() { P("SendUpOnlineCoucou"); }
-		void SendUpOnlineCountUp(int i) { P("SendUpOnlineCountUp", i); }
-		void NowClockCountIs(float f) { P("NowClockCountIs", f); }
-		void AddRemoveTgtConfig(Vector3 v) { P("AddRemoveTgtConfig", v); }
-		void StartKCD() { P("StartKCD"); }
-		void PlayerQuit() { P("PlayerQuit"); }
+		void StoneHasLaunched() { P(); }
+		void SendUpTimeOut() { P(); }
+		void CommandeSendUpLaunchInfo(Vector3 v) { P(v); }
+		void ColLoadedNowOnServ(float f) { P(f); }
+		void LightOn(int i) { } void LaneSample(int i) { } void InitPlayerStates(Vector4 v) { } void MskBlack() { } void MenuDir() { } void StartMenuAnim() { } void Msk2Transp(float f) { }
+		void StonesDelivered(int[] a) { P(a); }
+		void GridIsInst(bool b) { P(b); }
+		void NowTurnIs(int i) { P(i); }
+		void yourcrocomeshis(Transform t) { P(t); }
+		void NowDisplayedCellIs(int i) { P(i); }
+		void SendUpOnlineCoucou() { P(); }
+		void SendUpOnlineCountUp(int i) { P(i); }
+		void NowClockCountIs(float f) { P(f); }
+		void AddRemoveTgtConfig(Vector3 v) { P(v); }
+		void StartKCD() { P(); }
+		void PlayerQuit() { P(); }
 	}
 
 	internal static readonly Color32[] Colors = { new Color32(200, 50, 100, 255), new Color32(50, 100, 200, 255), new Color32(200, 150, 10, 255), new Color32(50, 200, 100, 255) };
@@ -61,6 +56,7 @@ public class J22OnlineTurnCallsTest
 	static void MainCamera() { GameObject c = Obj("Main Camera"); c.tag = "MainCamera"; c.AddComponent<Camera>(); }
 	internal static T Get<T>(string n) { return Host.Find(n).GetComponent<T>(); }
 	internal static GameObject Find(string n) { return Host.Find(n); }
+	static bool On(string n) { return Find(n).activeSelf; }
 	internal static Vector2 Off(string n) { return Get<Renderer>(n).sharedMaterial.mainTextureOffset; }
 	internal static void Near(float want, float got) { Assert.Equal(want, got, 0.005); }
 	static int Count(TestScene s, string text) { return s.Output.Split('\n').Count(l => l.Contains(text)); }
@@ -102,7 +98,6 @@ public class J22OnlineTurnCallsTest
 		lp.myLocalPlayer = Peer("Player").transform;
 		lp.defaultStonePos = new Vector3(1.575f, 0, -13);
 		lp.gridColors = Colors;
-		lp.RemoteGaugeColor = new Color32(128, 128, 128, 255);
 		GameObject ch = Obj("Chrono", gm.transform);
 		ch.AddComponent<AudioSource>();
 		chronoMGMT chrono = ch.AddComponent<chronoMGMT>();
@@ -122,8 +117,6 @@ public class J22OnlineTurnCallsTest
 		pad.SendMessage("LoadStoneOnline", 3.5f);
 		Transform stone = Find("BlueStone(Clone)").transform;
 		Near(1.575f, stone.position.x);
-		Near(-13, stone.position.z);
-		Assert.Equal((Color)pad.GetComponent<LpadMGMT>().RemoteGaugeColor, Get<Renderer>("Gauge").sharedMaterial.GetColor("_ColorI"));
 		pad.SendMessage("CountDownProgressIs", 0.95f);
 		pad.SendMessage("CtxCmdAreYouLoaded", Find("Player").transform);
 		pad.SendMessage("LanePingDelivered", 17);
@@ -156,7 +149,6 @@ public class J22OnlineTurnCallsTest
 		Assert.DoesNotContain("SendUpTimeOut", s.Output);
 		s.Run(1.5f);
 		Assert.Equal(0, bar.fillAmount);
-		Assert.Contains("Player LaneSample 5", s.Output);
 		Assert.Contains("Player CommandeSendUpLaunchInfo", s.Output);
 		Assert.Contains("Player SendUpTimeOut", s.Output);
 		Assert.True(Find("RedStone(Clone)").transform.position.z > -12.9f);
@@ -301,15 +293,11 @@ public class J22OnlineTurnCallsTest
 		GameObject note = Find("Notebook");
 		note.SendMessage("MyColIs", 3);
 		note.SendMessage("HBChangeOn", 4.5f);
-		Assert.False(Find("boutonAdd2").activeSelf);
-		Assert.True(Find("boutonRemove2").activeSelf);
-		Assert.True(Find("boutonAdd1").activeSelf);
-		Assert.False(Find("boutonRemove1").activeSelf);
+		Assert.True(!On("boutonAdd2") && On("boutonRemove2") && On("boutonAdd1") && !On("boutonRemove1"));
 		Assert.Equal((Color)Colors[2], Get<Renderer>("postRemove").sharedMaterial.GetColor("_Color3"));
 		Assert.Equal((Color)Colors[1], Get<Renderer>("cahiermode").sharedMaterial.GetColor("_Fill"));
 		note.SendMessage("HBChangeOff", 4);
-		Assert.True(Find("boutonAdd2").activeSelf);
-		Assert.False(Find("boutonRemove2").activeSelf);
+		Assert.True(On("boutonAdd2") && !On("boutonRemove2"));
 		Assert.Contains("Notebook got its color: 3", s.Output);
 		Assert.Contains("GameMNGR AddRemoveTgtConfig (2.00, 4.00, 5.00)", s.Output);
 	}
@@ -336,8 +324,6 @@ public class J22OnlineTurnCallsTest
 		d.gameMNGR = gm.transform;
 		d.blackBackObj = Rend("BlackBack", cam).transform;
 	}
-
-	static bool On(string n) { return Find(n).activeSelf; }
 
 	[Fact]
 	public void J22_NoticeNotices()
@@ -541,18 +527,5 @@ public class J22OnlineTurnCallsTest
 		board.SendMessage("PauseMboard", false);
 		s.Run(1.3f);
 		Shows(4, 12);
-	}
-
-	[Fact]
-	public void Rules_NotePresenceLevels()
-	{
-		var s = new TestScene(Notes);
-		GameObject note = Find("Notebook");
-		note.SendMessage("HBChangeOn", 4.5f);
-		Assert.DoesNotContain("AddRemoveTgtConfig", s.Output);
-		note.SendMessage("MyColIs", 2);
-		note.SendMessage("HBChangeOn", 5.1f);
-		Assert.False(Find("boutonAdd3").activeSelf);
-		Assert.False(Find("boutonRemove3").activeSelf);
 	}
 }

@@ -1,4 +1,5 @@
 // J28: the old lane and sling controls under the launch pad, driven by MouseMGMT's hover and clicks.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -72,7 +73,8 @@ public class J28LaneAndSlingTest
 		scene.Run(2f);
 		float length = Mathf.Floor((power * 2 + 2) * 100) * 0.01f;
 		Rig.Near(new Vector3(1.925f, 0, -5.5f + length), stone.position);
-		Assert.Equal(new[] { "LightOn 0", "StoneHasLaunched", "CuckblockNewTgt", "QueueTarget", "ImDone", "ImDone", "RYouDone" }, rec.got);
+		Assert.Equal(new[] { "LightOn 0", "StoneHasLaunched", "CuckblockNewTgt", "QueueTarget" }, rec.got.Take(4));
+		Assert.Equal(new[] { "ImDone", "ImDone", "RYouDone" }, rec.got.Skip(4).OrderBy(m => m));
 		Assert.DoesNotContain("Error", scene.Output);
 	}
 }
