@@ -57,5 +57,6 @@ public class J25MoversTest
 		Assert.Contains("overtime from curve", scene.Output);
 		Rig.Near(new Vector3(Mathf.Sin(t * Mathf.PI), 0, Mathf.Cos(t * Mathf.PI)), spin.transform.forward, 0.01f);
 		Assert.Equal(0.2f * t, scroll.GetComponent<Renderer>().material.mainTextureOffset.y, 3);
+		Assert.DoesNotContain("Error", scene.Output);
 	}
 }

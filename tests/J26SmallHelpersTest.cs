@@ -95,5 +95,6 @@ public class J26SmallHelpersTest
 		Assert.True(speaker.GetComponent<AudioSource>().isPlaying);
 		Assert.Equal(new[] { "a", "b", "c" }[(Time.frameCount / 16 - 1) % 3], ticker.GetComponent<Text>().text);
 		Assert.True(Time.frameCount >= 64);
+		Assert.DoesNotContain("Error", scene.Output);
 	}
 }

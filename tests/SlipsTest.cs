@@ -66,7 +66,8 @@ public class SlipsTest
 			b.pagehold = hold.transform;
 			b.URows = 2; b.VColumns = 3;
 		});
-		Rig.Near(new Vector3(2 / 3f, 1, 0), hold.GetComponent<Renderer>().sharedMaterial.mainTextureOffset);
+		Vector2 offset = hold.GetComponent<Renderer>().sharedMaterial.mainTextureOffset;
+		Rig.Near(new Vector3(2 / 3f, 1, 0), new Vector3(offset.x, offset.y, 0));
 	}
 
 	[Fact]

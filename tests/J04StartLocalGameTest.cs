@@ -1,0 +1,35 @@
+// J04: a local game from the menu: the menu stops, the rules page, the players page, then red's first turn.
+using UnityEngine;
+using Xunit;
+
+public class J04StartLocalGameTest
+{
+	[Fact]
+	public void J04_StartLocalGame()
+	{
+		var console = Play.Start("wait 1", "click PlayButton", "wait 2");
+		flipchartMGMT chart = Play.Get<flipchartMGMT>("Flipchart");
+		Assert.False(Play.Get<AudioSource>("Menu").isPlaying);
+		Assert.False(Play.Get<Animation>("Menu").isPlaying);
+		Assert.True(Play.CamAt("FlipchartCamPos"));
+		Assert.Same(chart.rulemat, Play.Get<Renderer>("FlipchartPageHold").sharedMaterial);
+		Assert.True(Play.Get<AudioSource>("GameMNGR").isPlaying);
+		Assert.Equal(0.1f, Play.Tr("Player1Panel").localScale.x, 3);
+
+		// First click: the players page, its four panels popped.
+		Play.Do("click Flipchart", "wait 1.6");
+		Assert.Same(chart.menumat, Play.Get<Renderer>("FlipchartPageHold").sharedMaterial);
+		Assert.Equal(0, Play.Tr("PlayersMenu").localPosition.y);
+		for (int i = 1; i <= 4; i++) Assert.Equal(Vector3.one, Play.Tr("Player" + i + "Panel").localScale);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("Stone"));
+
+		// Second click: back to the table, red's stone waits at the pad.
+		Play.Do("click Flipchart", "wait 1.5");
+		Assert.True(Play.CamAt("PlayCamPos"));
+		Assert.Contains("moved to playcam", console.ToString());
+		Transform stone = Play.Tr("RedStone(Clone)");
+		Assert.Equal(-1.5f, stone.position.z, 3);
+		Assert.Single(GameObject.FindGameObjectsWithTag("Stone"));
+		Assert.DoesNotContain("Error", console.ToString());
+	}
+}

@@ -1,0 +1,52 @@
+// The turn rules the table jobs rest on, through the main scene; also holds what the table job tests share.
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+/// <summary>What the table job tests share: the main scene up to red's first turn, the pad's launches, the grid's cells.</summary>
+public static class Table
+{
+	public static void Do(params string[] lines) { foreach (string l in lines) Player.Execute(l); }
+
+	/// <summary>Starts the player, sets the players (1 human, 2 cpu, 0 none; null keeps the scene's) and plays up to red's first stone.</summary>
+	public static StringWriter Start(params int[] players)
+	{
+		var console = new StringWriter();
+		Player.Start(console);
+		Do("wait 16", "click PlayButton", "wait 3", "click Flipchart", "wait 2");
+		if (players.Length == 4)
+		{
+			GameMGMT g = Game;
+			g.player1State = players[0]; g.player2State = players[1]; g.player3State = players[2]; g.player4State = players[3];
+		}
+		Do("click Flipchart", "wait 2");
+		return console;
+	}
+
+	public static T Get<T>(string name) { return Host.Find(name).GetComponent<T>(); }
+	public static GameMGMT Game { get { return Get<GameMGMT>("GameMNGR"); } }
+	public static LpadMGMT Pad { get { return Get<LpadMGMT>("LaunchPad"); } }
+	public static GameArrayGizmo Grid { get { return Get<GameArrayGizmo>("Grid"); } }
+	public static Transform Stone(string colour) { return Host.Find(colour + "Stone(Clone)")?.transform; }
+	public static float X(int lane) { return lane * 0.35f + 0.175f; }
+
+	/// <summary>The loaded stone, put at the start of that lane (0..8), leaves with that power (1..9, a multiple of 1/8 plus 1).</summary>
+	public static void Launch(int lane, float power)
+	{
+		Pad.PlacePlayStone(new Vector3(X(lane), 0.002f, -1.5f));
+		Pad.Launch((power - 1) / 8);
+	}
+
+	public static float Cell(int index) { return Private<float[]>(Grid, "cases")[index]; }
+	public static Color Tile(int index) { return Get<MeshFilter>("Tiles").mesh.colors[index * 4]; }
+	public static Color Colour(int colour) { return (Color)Game.gridColors[colour - 2]; }
+	public static T Private<T>(object o, string field) { return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o); }
+	public static int Count(StringWriter console, string text) { return Regex.Matches(console.ToString(), Regex.Escape(text)).Count; }
+}
+
+public class RulesTurnTest
+{
+}
