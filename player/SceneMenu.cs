@@ -152,9 +152,9 @@ public static partial class Scenes
 		camMgmt.playCampos = Make.Look("PlayCamPos", presets, new Vector3(0, 9, -9), new Vector3(0, 0, 1.5f));
 		camMgmt.flipchartCampos = Make.Look("FlipchartCamPos", presets, new Vector3(-4.5f, 1.35f, -1.6f), new Vector3(-4.5f, 1.35f, 1.5f));
 		MainLight light = Make.Obj("MainLight", null, new Vector3(0, 8, -4)).AddComponent<MainLight>();
-		light.menuDir = Make.Look("LightMenuDir", light.transform, new Vector3(-40, 5, -5), new Vector3(-40, 0, 0));
-		light.gameDir = Make.Look("LightGameDir", light.transform, new Vector3(2, 8, -4), new Vector3(0, 0, 2));
-		light.onlineDir = Make.Look("LightOnlineDir", light.transform, new Vector3(40, 5, -5), new Vector3(40, 0, 0));
+		light.menuDir = Make.Look("LightMenuDir", presets, new Vector3(-40, 5, -5), new Vector3(-40, 0, 0));
+		light.gameDir = Make.Look("LightGameDir", presets, new Vector3(2, 8, -4), new Vector3(0, 0, 2));
+		light.onlineDir = Make.Look("LightOnlineDir", presets, new Vector3(40, 5, -5), new Vector3(40, 0, 0));
 		game.mainLight = light.transform;
 
 		// The flipchart at the left of the table, its pages and the players' panels.
@@ -223,6 +223,10 @@ public static partial class Scenes
 		MenuAction("BackToMenuButton", pivot, new Vector3(0, -0.2f, 0), 4, toMenu.transform, gameObj.transform);
 		ShowOL howToPoster = MenuPoster("HowToPoster", posters.offlineposters, 3.6f, back, gameObj.transform, out pivot);
 		MenuAction("HowToButton", pivot, new Vector3(0, -0.2f, 0), 8, howToPoster.transform, gameObj.transform);
+		string[] links = { "AppLinkButton", "TweetButton", "MusicButton", "SiteLinkButton", "QuitAppButton" };
+		for (int i = 0; i < links.Length; i++)
+			MenuAction(links[i], pivot, new Vector3(-0.9f + 0.45f * i, 0.3f, 0), (byte)(10 + i), howToPoster.transform, gameObj.transform);
+		Make.Find("AppLinkButton").AddComponent<wiggleSin>().autoAnim = false;
 		howBack.parentPoster = howToPoster.transform;
 
 		// The exit door at the right back with the host notice on its overlay.

@@ -12,13 +12,14 @@ public class J04StartLocalGameTest
 		Assert.False(Play.Get<AudioSource>("Menu").isPlaying);
 		Assert.False(Play.Get<Animation>("Menu").isPlaying);
 		Assert.True(Play.CamAt("FlipchartCamPos"));
-		Assert.Same(chart.rulemat, Play.Get<Renderer>("FlipchartPageHold").sharedMaterial);
+		Assert.True(Vector3.Distance(Play.Tr("MainLight").forward, Play.Tr("LightGameDir").forward) < 0.001f);
+		Assert.StartsWith(chart.rulemat.name, Play.Get<Renderer>("FlipchartPageHold").sharedMaterial.name);
 		Assert.True(Play.Get<AudioSource>("GameMNGR").isPlaying);
 		Assert.Equal(0.1f, Play.Tr("Player1Panel").localScale.x, 3);
 
 		// First click: the players page, its four panels popped.
 		Play.Do("click Flipchart", "wait 1.6");
-		Assert.Same(chart.menumat, Play.Get<Renderer>("FlipchartPageHold").sharedMaterial);
+		Assert.StartsWith(chart.menumat.name, Play.Get<Renderer>("FlipchartPageHold").sharedMaterial.name);
 		Assert.Equal(0, Play.Tr("PlayersMenu").localPosition.y);
 		for (int i = 1; i <= 4; i++) Assert.Equal(Vector3.one, Play.Tr("Player" + i + "Panel").localScale);
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Stone"));

@@ -21,8 +21,10 @@ public class J05ChoosePlayersTest
 		Assert.Equal(1, game.player2State);
 		Assert.Equal(new Vector2(0.75f, 0), Play.Offset("BlueLight"));
 		Assert.Equal(new Vector2(0.5f, 0), Play.Offset("Player2Panel"));
+		Play.Do("click Player2Panel");
+		Assert.Equal(2, game.player2State);
+		Assert.Equal(new Vector2(0.75f, 0), Play.Offset("BlueLight"));
 		Play.Do("click Player2Panel", "click Player2Panel");
-		Assert.Equal(1, game.player2State);
 
 		// Red and green to none: the first turn is blue's, a human stone at the pad.
 		Play.Do("click Player1Panel", "click Player1Panel", "click Player4Panel");

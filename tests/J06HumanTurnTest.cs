@@ -48,6 +48,5 @@ public class J06HumanTurnTest
 		Assert.InRange(stone.position.z + 1.5f, power - 0.25f, power + 0.25f);
 		Assert.Equal(1.575f, stone.position.x, 3);
 		Assert.DoesNotContain("Error", console.ToString());
-		Assert.True(false, $"DBG {power} {stone.position}");
 	}
 }

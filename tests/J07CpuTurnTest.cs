@@ -34,6 +34,5 @@ public class J07CpuTurnTest
 		Assert.Equal(Table.X(lane), stone.position.x, 3);
 		Assert.InRange(stone.position.z, 0.35f * column + 0.175f - 0.36f, 0.35f * column + 0.175f + 0.36f);
 		Assert.DoesNotContain("Error", console.ToString());
-		Assert.True(false, $"DBG {lane} {xs.Count} {gauge} {length} {stone.position}");
 	}
 }

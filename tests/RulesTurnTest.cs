@@ -31,6 +31,32 @@ public static class Table
 	public static LpadMGMT Pad { get { return Get<LpadMGMT>("LaunchPad"); } }
 	public static GameArrayGizmo Grid { get { return Get<GameArrayGizmo>("Grid"); } }
 	public static Transform Stone(string colour) { return Host.Find(colour + "Stone(Clone)")?.transform; }
+	public static Transform Newest(string colour) { return Host.Objects.LastOrDefault(g => g.name == colour + "Stone(Clone)")?.transform; }
+
+	/// <summary>Runs until the n-th turn's stone has been asked for (at most max seconds); false if it is not.</summary>
+	public static bool Turn(StringWriter console, int n, float max = 20)
+	{
+		for (float t = 0; Count(console, "launcher asked to loadstone") < n; t += 0.05f)
+		{
+			if (t > max) return false;
+			Host.Run(0.05f);
+		}
+		Host.Frame(Player.FrameLength);
+		return true;
+	}
+
+	/// <summary>Runs that many seconds; each answer tells whether its condition held at some frame.</summary>
+	public static bool[] Seen(float seconds, params System.Func<bool>[] conditions)
+	{
+		var seen = new bool[conditions.Length];
+		for (float t = 0; t < seconds; t += Player.FrameLength)
+		{
+			Host.Frame(Player.FrameLength);
+			for (int i = 0; i < seen.Length; i++) seen[i] |= conditions[i]();
+		}
+		return seen;
+	}
+
 	public static float X(int lane) { return lane * 0.35f + 0.175f; }
 
 	/// <summary>The loaded stone, put at the start of that lane (0..8), leaves with that power (1..9, a multiple of 1/8 plus 1).</summary>
