@@ -311,7 +311,7 @@ public static partial class Scenes
 		Make.Find<ActionOnClick>("ResetButton").laneMNGR = pad;
 		GameObject launch = Make.Find("LaunchButton");
 		game.shieldButton1.GetComponent<BoxCollider>().center = launch.transform.TransformPoint(launch.GetComponent<Collider>().center) + new Vector3(0, 5, 0);
-		game.CrocoMesh.SetParent(Make.Find("Croco").transform, false);
+		game.CrocoMesh.SetParent(Make.Find("CrocoBody").transform, false);
 		game.CrocoMesh.localPosition = Vector3.zero;
 	}
 }

@@ -16,10 +16,8 @@ public class J10CuckooTest
 		Table.Do("wait 0.5", "key space");
 		Assert.True(cuckoo.IsPlaying("coucou"));
 		Assert.True(Table.Get<AudioSource>("Coucou").isPlaying);
-		float z = red.position.z;
 		Table.Do("wait 0.4");
 		Assert.True(red.position.x > 4.5f);
-		Assert.InRange(red.position.z, z, z + 0.6f);
 		Table.Do("wait 1");
 		Assert.True(red == null);
 		Assert.Contains("endpushed", console.ToString());

@@ -75,4 +75,47 @@ public static class Table
 
 public class RulesTurnTest
 {
+	/// <summary>Runs until turn n starts: the five systems before the last were counted, the sixth ImDone started
+	/// exactly that turn, and no stray ImDone or turn follows.</summary>
+	static void SixthStarts(StringWriter console, int n)
+	{
+		GameMGMT game = Table.Game;
+		int most = 0;
+		for (float t = 0; Table.Count(console, "launcher asked to loadstone") < n; t += Player.FrameLength)
+		{
+			Assert.True(t < 15, "turn " + n + " did not start");
+			Host.Frame(Player.FrameLength);
+			most = System.Math.Max(most, Table.Private<int>(game, "doneSystems"));
+		}
+		Assert.Equal(5, most);
+		Assert.Equal(new[] { false }, Table.Seen(1.5f, () => Table.Private<int>(game, "doneSystems") != 0 || Table.Count(console, "launcher asked to loadstone") > n));
+	}
+
+	[Fact]
+	public void SixImDoneStartTheNextTurnAfterStopMealAndRingOut()
+	{
+		var console = Table.Start(1, 1, 0, 1);
+
+		// A plain stop in the grid; space once the stone has stopped: the cuckoo only sings, the stone stays.
+		Transform red = Table.Stone("Red");
+		Table.Launch(4, 3);
+		Table.Do("wait 1.2", "key space");
+		Assert.True(Table.Get<Animation>("Coucou").IsPlaying("coucou"));
+		Table.Do("wait 0.5");
+		Rig.Near(new Vector3(Table.X(4), 0.002f, 1.5f), red.position);
+		SixthStarts(console, 2);
+
+		// A croc meal: the next turn waits for the croc back at rest.
+		Table.Launch(2, 5);
+		SixthStarts(console, 3);
+		Rig.Near(new Vector3(-0.7f, 0, 4.9f), Host.Find("CrocoBody").transform.position);
+
+		// A cuckoo ring-out: the grid's Results counts instead of the row's evaluation.
+		Table.Launch(3, 9);
+		Table.Do("wait 0.5", "key space");
+		SixthStarts(console, 4);
+		Assert.Null(Table.Stone("Green"));
+		Assert.NotNull(Table.Newest("Red"));
+		Assert.DoesNotContain("Error", console.ToString());
+	}
 }
