@@ -17,9 +17,9 @@ public class J06HumanTurnTest
 		Assert.Equal(Table.Colour(2), pad.GetColor("_ColorI"));
 
 		// The launch button blinks in red.
-		Material button = Table.Get<Renderer>("LaunchButton").sharedMaterial;
+		Material button = Play.Get<Renderer>("LaunchButton").sharedMaterial;
 		float alpha = button.color.a;
-		Table.Do("wait 0.2");
+		Play.Do("wait 0.2");
 		Assert.NotEqual(alpha, button.color.a);
 		Assert.Equal(Table.Colour(2), new Color(button.color.r, button.color.g, button.color.b));
 
@@ -35,16 +35,16 @@ public class J06HumanTurnTest
 		Rig.Near(new Vector3(2.625f, 0.002f, -1.5f), stone.position);
 
 		// Click when the gauge is low: the stone leaves with the gauge's power (gauge * 8 + 1).
-		Table.Do("point LaunchPad");
+		Play.Do("point LaunchPad");
 		Assert.Equal(1.575f, stone.position.x, 3);
-		Table.Do("point LaunchButton");
+		Play.Do("point LaunchButton");
 		while (pad.GetFloat("_Gauge") - 0.2f is var g && (g < 0.2f || g > 0.3f)) Host.Frame(Player.FrameLength);
 		float power = (pad.GetFloat("_Gauge") - 0.2f) * 8 + 1;
 		Host.PressMouse(); // the second half of "click LaunchButton": the button goes down over it
-		Table.Do("wait 0.1");
+		Play.Do("wait 0.1");
 		Assert.Equal(0, button.color.a);
 		Assert.True(stone.position.z > -1.5f);
-		Table.Do("wait 1.5");
+		Play.Do("wait 1.5");
 		Assert.InRange(stone.position.z + 1.5f, power - 0.25f, power + 0.25f);
 		Assert.Equal(1.575f, stone.position.x, 3);
 		Assert.DoesNotContain("Error", console.ToString());

@@ -27,7 +27,7 @@ public class J07CpuTurnTest
 		for (int i = 0; i < xs.Count; i++) Assert.Equal(Table.X(4) + 0.35f * i * System.Math.Sign(lane - 4), xs[i], 3);
 
 		// It left when the gauge was 0.1 to 0.15 short of the length's share of the full gauge, and stops near the cell.
-		Table.Do("wait 0.9");
+		Play.Do("wait 0.9");
 		float gauge = Table.Pad.GetComponent<Renderer>().sharedMaterial.GetFloat("_Gauge") - 0.2f;
 		float length = stone.position.z + 1.5f;
 		Assert.InRange(gauge, length / 9 - 0.16f, length / 9 - 0.09f);

@@ -15,7 +15,7 @@ public class J09CrocEatsTest
 		var console = Table.Start(1, 1, 0, 1);
 		Transform body = Host.Find("CrocoBody").transform;
 		Animator croc = body.GetComponent<Animator>();
-		Animation guy3 = Table.Get<Animation>("Guy3");
+		Animation guy3 = Play.Get<Animation>("Guy3");
 
 		// Red lands at z 3.5 in lane 2: the croc walks there (never slides), chomps it in a red explosion, guy 3 signs, it goes back to rest.
 		Transform red = Table.Stone("Red");

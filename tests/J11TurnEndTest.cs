@@ -4,21 +4,20 @@ using Xunit;
 
 public class J11TurnEndTest
 {
-	static bool CamAt(string preset) { return Vector3.Distance(Camera.main.transform.position, Host.Find(preset).transform.position) < 0.01f; }
-	static Vector2 Page(string name) { return Table.Get<Renderer>(name).sharedMaterial.mainTextureOffset; }
+	static Vector2 Page(string name) { return Play.Get<Renderer>(name).sharedMaterial.mainTextureOffset; }
 
 	[Fact]
 	public void J11_TurnEndAndNextTurn()
 	{
 		var console = Table.Start();
-		Assert.True(CamAt("PlayCamPos"));
+		Assert.True(Play.CamAt("PlayCamPos"));
 		Transform first = Table.Stone("Red");
 
 		// The flipchart during red's turn: there, and back; the stone is taken back and red's turn loads a new one.
-		Table.Do("click Flipchart", "wait 2");
-		Assert.True(CamAt("FlipchartCamPos"));
-		Table.Do("click Flipchart", "wait 2");
-		Assert.True(CamAt("PlayCamPos"));
+		Play.Do("click Flipchart", "wait 2");
+		Assert.True(Play.CamAt("FlipchartCamPos"));
+		Play.Do("click Flipchart", "wait 2");
+		Assert.True(Play.CamAt("PlayCamPos"));
 		Assert.Contains("Lpad received reboot request", console.ToString());
 		Assert.True(first == null);
 		Assert.True(Table.Turn(console, 2));
@@ -28,9 +27,9 @@ public class J11TurnEndTest
 		Table.Launch(4, 3);
 		Assert.True(Table.Turn(console, 3, 4));
 		Assert.Contains("launcher asked to loadstoneCPU", console.ToString());
-		Assert.True(Table.Get<Animation>("FlipchartPage").IsPlaying("pageturn"));
+		Assert.True(Play.Get<Animation>("FlipchartPage").IsPlaying("pageturn"));
 		Assert.Equal(new Vector2(2 / 3f, 1 / 3f), Page("FlipchartPage"));
-		Table.Do("wait 1");
+		Play.Do("wait 1");
 		Assert.Equal(new Vector2(2 / 3f, 1 / 3f), Page("FlipchartPageHold"));
 		Assert.NotNull(Table.Stone("Blue"));
 		Assert.DoesNotContain("Error", console.ToString());

@@ -9,8 +9,8 @@ public class J20MusicAndSpeakerTest
 	public void J20_MusicAndSpeaker()
 	{
 		var console = Table.Start();
-		AudioSource music = Table.Get<AudioSource>("GameMNGR");
-		Animation speaker = Table.Get<Animation>("Speaker"), capsule = Table.Get<Animation>("Capsule");
+		AudioSource music = Play.Get<AudioSource>("GameMNGR");
+		Animation speaker = Play.Get<Animation>("Speaker"), capsule = Play.Get<Animation>("Capsule");
 		Assert.True(music.isPlaying);
 
 		// Silent before the window, jamming in it, silent again after it.
@@ -21,9 +21,9 @@ public class J20MusicAndSpeakerTest
 		Assert.Equal(new[] { false }, Table.Seen(2, () => speaker.IsPlaying("hpjam")));
 
 		// The reset (reset poster, reset button) plays the capsule with its sound.
-		Table.Do("click ResetPoster", "wait 1", "click ResetButton", "wait 0.6");
+		Play.Do("click ResetPoster", "wait 1", "click ResetButton", "wait 0.6");
 		Assert.True(capsule.IsPlaying("Capsulemove") && capsule["Capsulemove"].normalizedTime < 1);
-		Assert.True(Table.Get<AudioSource>("Sono").isPlaying);
+		Assert.True(Play.Get<AudioSource>("Sono").isPlaying);
 		Assert.True(speaker.IsPlaying("hpjam"));
 		Assert.DoesNotContain("Error", console.ToString());
 	}

@@ -6,9 +6,7 @@ public class J27HoverMenusTest
 {
 	static GameObject Button(string name, Transform parent, Vector3 pos)
 	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		go.transform.localPosition = pos;
+		GameObject go = Make.Obj(name, parent, pos);
 		go.AddComponent<BoxCollider>();
 		return go;
 	}

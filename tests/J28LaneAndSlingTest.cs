@@ -5,14 +5,6 @@ using Xunit;
 
 public class J28LaneAndSlingTest
 {
-	static GameObject Obj(string name, Transform parent, Vector3 pos)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		go.transform.localPosition = pos;
-		return go;
-	}
-
 	[Fact]
 	public void J28()
 	{
@@ -22,13 +14,14 @@ public class J28LaneAndSlingTest
 			Rig.Cam(new Vector3(1.4f, 6, -9), new Vector3(1.4f, 0, -3)).AddComponent<MouseMGMT>().sono = Camera.main.transform;
 			rec = new GameObject("GameMNGR").AddComponent<Rig.Rec>();
 			GameArrayGizmo grid = Rig.Grid(rec.transform, rec);
-			GameObject prefabs = Obj("Prefabs", null, new Vector3(0, -20, 0));
+			GameObject prefabs = Make.Obj("Prefabs", null, new Vector3(0, -20, 0));
 			prefabs.SetActive(false);
-			GameObject stone = Obj("Stone", prefabs.transform, Vector3.zero);
+			GameObject stone = new GameObject("Stone");
+			stone.transform.SetParent(prefabs.transform, false);
 			stone.AddComponent<SphereCollider>().radius = 0.15f;
 			stone.AddComponent<AudioSource>();
 			stone.AddComponent<Pierre2>();
-			GameObject pad = Obj("LaunchPad", rec.transform, Vector3.zero);
+			GameObject pad = Make.Obj("LaunchPad", rec.transform, Vector3.zero);
 			pad.AddComponent<MeshRenderer>().sharedMaterial = Make.Mat("pad", Color.white);
 			pad.AddComponent<AudioSource>();
 			LpadMGMT lpad = pad.AddComponent<LpadMGMT>();
@@ -37,16 +30,16 @@ public class J28LaneAndSlingTest
 			lpad.gridColors = grid.gridColors;
 			lpad.defaultStonePos = new Vector3(1.575f, 0, -5);
 			lpad.minPow = 2; lpad.throwPow = 2;
-			lane = Obj("Lane3", pad.transform, new Vector3(0.875f, 0, -3));
+			lane = Make.Obj("Lane3", pad.transform, new Vector3(0.875f, 0, -3));
 			lane.AddComponent<LaneClick>();
-			obj = Obj("Lane6", pad.transform, new Vector3(1.925f, 0, -3));
+			obj = Make.Obj("Lane6", pad.transform, new Vector3(1.925f, 0, -3));
 			obj.AddComponent<ObjClick>();
 			foreach (GameObject l in new[] { lane, obj })
 			{
 				l.layer = 8;
 				l.AddComponent<BoxCollider>().size = new Vector3(0.35f, 0.1f, 4);
 			}
-			sling = Obj("Sling", pad.transform, Vector3.zero);
+			sling = Make.Obj("Sling", pad.transform, Vector3.zero);
 			lane.GetComponent<LaneClick>().slingObject = obj.GetComponent<ObjClick>().slingObject = sling.transform;
 			sling.AddComponent<SlingShot>();
 		});

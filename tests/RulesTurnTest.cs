@@ -2,41 +2,37 @@
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 /// <summary>What the table job tests share: the main scene up to red's first turn, the pad's launches, the grid's cells.</summary>
 public static class Table
 {
-	public static void Do(params string[] lines) { foreach (string l in lines) Player.Execute(l); }
-
 	/// <summary>Starts the player, sets the players (1 human, 2 cpu, 0 none; null keeps the scene's) and plays up to red's first stone.</summary>
 	public static StringWriter Start(params int[] players)
 	{
 		var console = new StringWriter();
 		Player.Start(console);
-		Do("wait 16", "click PlayButton", "wait 3", "click Flipchart", "wait 2");
+		Play.Do("wait 16", "click PlayButton", "wait 3", "click Flipchart", "wait 2");
 		if (players.Length == 4)
 		{
 			GameMGMT g = Game;
 			g.player1State = players[0]; g.player2State = players[1]; g.player3State = players[2]; g.player4State = players[3];
 		}
-		Do("click Flipchart", "wait 2");
+		Play.Do("click Flipchart", "wait 2");
 		return console;
 	}
 
-	public static T Get<T>(string name) { return Host.Find(name).GetComponent<T>(); }
-	public static GameMGMT Game { get { return Get<GameMGMT>("GameMNGR"); } }
-	public static LpadMGMT Pad { get { return Get<LpadMGMT>("LaunchPad"); } }
-	public static GameArrayGizmo Grid { get { return Get<GameArrayGizmo>("Grid"); } }
+	public static GameMGMT Game { get { return Play.Get<GameMGMT>("GameMNGR"); } }
+	public static LpadMGMT Pad { get { return Play.Get<LpadMGMT>("LaunchPad"); } }
+	public static GameArrayGizmo Grid { get { return Play.Get<GameArrayGizmo>("Grid"); } }
 	public static Transform Stone(string colour) { return Host.Find(colour + "Stone(Clone)")?.transform; }
 	public static Transform Newest(string colour) { return Host.Objects.LastOrDefault(g => g.name == colour + "Stone(Clone)")?.transform; }
 
 	/// <summary>Runs until the n-th turn's stone has been asked for (at most max seconds); false if it is not.</summary>
 	public static bool Turn(StringWriter console, int n, float max = 20)
 	{
-		for (float t = 0; Count(console, "launcher asked to loadstone") < n; t += 0.05f)
+		for (float t = 0; Play.Count(console, "launcher asked to loadstone") < n; t += 0.05f)
 		{
 			if (t > max) return false;
 			Host.Run(0.05f);
@@ -67,10 +63,9 @@ public static class Table
 	}
 
 	public static float Cell(int index) { return Private<float[]>(Grid, "cases")[index]; }
-	public static Color Tile(int index) { return Get<MeshFilter>("Tiles").mesh.colors[index * 4]; }
+	public static Color Tile(int index) { return Play.Get<MeshFilter>("Tiles").mesh.colors[index * 4]; }
 	public static Color Colour(int colour) { return (Color)Game.gridColors[colour - 2]; }
 	public static T Private<T>(object o, string field) { return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o); }
-	public static int Count(StringWriter console, string text) { return Regex.Matches(console.ToString(), Regex.Escape(text)).Count; }
 }
 
 public class RulesTurnTest
@@ -81,14 +76,14 @@ public class RulesTurnTest
 	{
 		GameMGMT game = Table.Game;
 		int most = 0;
-		for (float t = 0; Table.Count(console, "launcher asked to loadstone") < n; t += Player.FrameLength)
+		for (float t = 0; Play.Count(console, "launcher asked to loadstone") < n; t += Player.FrameLength)
 		{
 			Assert.True(t < 15, "turn " + n + " did not start");
 			Host.Frame(Player.FrameLength);
 			most = System.Math.Max(most, Table.Private<int>(game, "doneSystems"));
 		}
 		Assert.Equal(5, most);
-		Assert.Equal(new[] { false }, Table.Seen(1.5f, () => Table.Private<int>(game, "doneSystems") != 0 || Table.Count(console, "launcher asked to loadstone") > n));
+		Assert.Equal(new[] { false }, Table.Seen(1.5f, () => Table.Private<int>(game, "doneSystems") != 0 || Play.Count(console, "launcher asked to loadstone") > n));
 	}
 
 	[Fact]
@@ -99,9 +94,9 @@ public class RulesTurnTest
 		// A plain stop in the grid; space once the stone has stopped: the cuckoo only sings, the stone stays.
 		Transform red = Table.Stone("Red");
 		Table.Launch(4, 3);
-		Table.Do("wait 1.2", "key space");
-		Assert.True(Table.Get<Animation>("Coucou").IsPlaying("coucou"));
-		Table.Do("wait 0.5");
+		Play.Do("wait 1.2", "key space");
+		Assert.True(Play.Get<Animation>("Coucou").IsPlaying("coucou"));
+		Play.Do("wait 0.5");
 		Rig.Near(new Vector3(Table.X(4), 0.002f, 1.5f), red.position);
 		SixthStarts(console, 2);
 
@@ -112,7 +107,7 @@ public class RulesTurnTest
 
 		// A cuckoo ring-out: the grid's Results counts instead of the row's evaluation.
 		Table.Launch(3, 9);
-		Table.Do("wait 0.5", "key space");
+		Play.Do("wait 0.5", "key space");
 		SixthStarts(console, 4);
 		Assert.Null(Table.Stone("Green"));
 		Assert.NotNull(Table.Newest("Red"));
