@@ -98,7 +98,7 @@ namespace UnityEngine
 			try
 			{
 				object r = m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { value });
-				if (r is IEnumerator e) return StartCoroutine(mb, e, m.Name);
+				if (r is IEnumerator e) return StartCoroutine(mb, e);
 				return r;
 			}
 			catch (TargetInvocationException ex) { LogException(ex.InnerException); return null; }
@@ -147,9 +147,9 @@ namespace UnityEngine
 					foreach (MonoBehaviour mb in t.gameObject.components.OfType<MonoBehaviour>().ToList()) Awake(mb);
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName = null)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			var c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+			var c = new Coroutine { owner = owner, routine = routine };
 			coroutines.Add(c);
 			Step(c);
 			return c;
@@ -346,7 +346,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Host.Print(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Host.Print("Warning: " + message); }
 		public static void LogError(object message) { Host.Print("Error: " + message); }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }

@@ -10,7 +10,6 @@ namespace UnityEngine
 		Vector3 dir;
 		public Vector3 direction { get { return dir; } set { dir = value.normalized; } }
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; dir = direction.normalized; }
-		public Vector3 GetPoint(float distance) { return origin + dir * distance; }
 	}
 
 	public struct RaycastHit
@@ -19,13 +18,6 @@ namespace UnityEngine
 		public float distance { get; set; }
 		public Collider collider { get; set; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-	}
-
-	public struct LayerMask
-	{
-		public int value { get; set; }
-		public static implicit operator int(LayerMask m) { return m.value; }
-		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 	}
 
 	public abstract class Collider : Component

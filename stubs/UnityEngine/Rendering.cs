@@ -99,8 +99,7 @@ namespace UnityEngine
 	{
 		Sprite() { }
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture }; }
 	}
 
 	// Arrays are never changed in place, so copies of a mesh may share them.
@@ -108,11 +107,9 @@ namespace UnityEngine
 	{
 		Vector3[] verts = new Vector3[0];
 		Color[] cols = new Color[0];
-		Vector2[] uvs = new Vector2[0];
 		int[] tris = new int[0];
 		public Vector3[] vertices { get { return (Vector3[])verts.Clone(); } set { verts = (Vector3[])value.Clone(); } }
 		public Color[] colors { get { return (Color[])cols.Clone(); } set { cols = (Color[])value.Clone(); } }
-		public Vector2[] uv { get { return (Vector2[])uvs.Clone(); } set { uvs = (Vector2[])value.Clone(); } }
 		public int[] triangles { get { return (int[])tris.Clone(); } set { tris = (int[])value.Clone(); } }
 		public int vertexCount { get { return verts.Length; } }
 
@@ -129,7 +126,6 @@ namespace UnityEngine
 				v.AddRange(c.mesh.verts.Select(p => useMatrices ? c.transform.MultiplyPoint(p) : p));
 			}
 			cols = Join(parts, m => m.cols, Color.white);
-			uvs = Join(parts, m => m.uvs, new Vector2(0, 0));
 			verts = v.ToArray();
 			tris = t.ToArray();
 		}
