@@ -55,13 +55,16 @@ public static class Player
 		return go;
 	}
 
-	static bool Point(string name)
+	// "NAME" or "NAME DX DY DZ": the object's centre, moved by that offset in world units.
+	static bool Point(string arg)
 	{
-		GameObject go = Named(name);
+		string[] parts = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		float[] offset = parts.Length == 4 ? parts.Skip(1).Select(p => float.Parse(p, CultureInfo.InvariantCulture)).ToArray() : new float[3];
+		GameObject go = Named(parts.Length == 4 ? parts[0] : arg);
 		if (go == null) return false;
 		Collider col = go.GetComponent<Collider>();
 		Vector3 centre = col != null ? go.transform.TransformPoint(col.center) : go.transform.position;
-		Host.SetMouse(Camera.main.WorldToScreenPoint(centre));
+		Host.SetMouse(Camera.main.WorldToScreenPoint(centre + new Vector3(offset[0], offset[1], offset[2])));
 		return true;
 	}
 
@@ -88,6 +91,11 @@ public static class Player
 			text += ", colour " + r.sharedMaterial.color + ", offset " + r.sharedMaterial.mainTextureOffset;
 		string said = go.GetComponent<TextMesh>()?.text ?? go.GetComponent<Text>()?.text;
 		if (said != null) text += ", text \"" + said + "\"";
+		Animation anim = go.GetComponent<Animation>();
+		string[] playing = anim == null ? new string[0] : anim.Cast<AnimationState>().Where(s => s.enabled).Select(s => s.name).ToArray();
+		if (playing.Length > 0) text += ", animation " + string.Join(" ", playing);
+		AudioSource source = go.GetComponent<AudioSource>();
+		if (source != null) text += ", sound " + (source.isPlaying ? "playing" : "stopped");
 		Host.Console.WriteLine(text);
 	}
 }

@@ -175,6 +175,7 @@ public class ExitDoor : MonoBehaviour
 	{
 		if (imactive)
 			ClickDeactivate();
+		gameMNGR.SendMessage("LiftBGShield", false);
 
 		Debug.Log("asked to release poster");
 	}

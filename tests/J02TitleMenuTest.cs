@@ -11,8 +11,8 @@ public class J02TitleMenuTest
 		Animation anim = Play.Get<Animation>("Menu");
 		Assert.True(Play.CamAt("MenuCamPos"));
 		Assert.True(Vector3.Distance(Play.Tr("MainLight").forward, Play.Tr("LightMenuDir").forward) < 0.001f);
-		Assert.True(Play.Get<AudioSource>("Menu").isPlaying);
-		Assert.True(anim.IsPlaying("titreintro"));
+		Play.Do("show Menu");
+		Assert.Matches("Menu: .*, animation titreintro, sound playing", console.ToString());
 		Assert.Contains("new titre routineloop: 93sec.", console.ToString());
 		Material bg = Play.Get<Renderer>("MenuBackground").sharedMaterial;
 		Assert.Equal(Color.red, bg.GetColor("_MainCol1"));

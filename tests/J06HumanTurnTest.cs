@@ -4,8 +4,6 @@ using Xunit;
 
 public class J06HumanTurnTest
 {
-	static void PointPad(float x) { Rig.Point(new Vector3(x, 0.01f, -1.0f)); Host.Frame(Player.FrameLength); }
-
 	[Fact]
 	public void J06_HumanTurn()
 	{
@@ -24,13 +22,13 @@ public class J06HumanTurnTest
 		Assert.Equal(Table.Colour(2), new Color(button.color.r, button.color.g, button.color.b));
 
 		// Lanes 2..8 (1-based) follow the mouse; lanes 1 and 9 leave the stone where it is.
-		PointPad(0.5f);
+		Play.Do("point LaunchPad -1.075 0 0");
 		Assert.Equal(0.525f, stone.position.x, 3);
-		PointPad(0.1f);
+		Play.Do("point LaunchPad -1.475 0 0");
 		Assert.Equal(0.525f, stone.position.x, 3);
-		PointPad(2.7f);
+		Play.Do("point LaunchPad 1.125 0 0");
 		Assert.Equal(2.625f, stone.position.x, 3);
-		PointPad(3.05f);
+		Play.Do("point LaunchPad 1.6 0 0");
 		Assert.Equal(2.625f, stone.position.x, 3);
 		Rig.Near(new Vector3(2.625f, 0.002f, -1.5f), stone.position);
 

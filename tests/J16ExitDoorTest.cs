@@ -1,4 +1,4 @@
-// J16: the exit door: the host notice shows, Stay closes it, Quit returns to the menu.
+// J16: the exit door: the host notice shows, Stay closes it and frees the posters, Quit returns to the menu.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -22,6 +22,9 @@ public class J16ExitDoorTest
 		Play.Do("click StayButton", "wait 0.5");
 		Assert.Equal(-1, notice.localPosition.z);
 		Assert.True(Play.CamAt("PlayCamPos"));
+		Assert.Equal(0, Play.Tr("PosterShield").position.y);
+		Play.Do("click ResetPoster", "wait 1", "click ResetButton", "wait 2");
+		Assert.Contains("resetted game", console.ToString());
 
 		Play.Do("click ExitDoor", "wait 1", "click QuitGameButton", "wait 1.5");
 		Assert.Contains("resetted game to menu", console.ToString());

@@ -33,6 +33,7 @@ public class J22OnlineTurnCallsTest
 		void NowClockCountIs(float f) { P(f); }
 		void AddRemoveTgtConfig(Vector3 v) { P(v); }
 		void StartKCD() { P(); }
+		void LiftBGShield(bool b) { P(b); }
 		void PlayerQuit() { P(); }
 	}
 

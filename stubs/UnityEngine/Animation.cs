@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: legacy Animation, AnimationState, AnimationClip and Animator, kept as data.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -54,7 +55,7 @@ namespace UnityEngine
 		internal AnimationState CopyFor(Animation owner) { var s = (AnimationState)MemberwiseClone(); s.owner = owner; return s; }
 	}
 
-	public class Animation : Behaviour
+	public class Animation : Behaviour, IEnumerable
 	{
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		List<AnimationState> queue = new List<AnimationState>();
@@ -63,6 +64,7 @@ namespace UnityEngine
 		public AnimationState this[string name] { get { AnimationState s; return states.TryGetValue(name, out s) ? s : null; } }
 		public bool isPlaying { get { return states.Values.Any(s => s.enabled); } }
 		public bool IsPlaying(string name) { var s = this[name]; return s != null && s.enabled; }
+		public IEnumerator GetEnumerator() { return states.Values.GetEnumerator(); }
 
 		public void AddClip(AnimationClip clip, string newName) { states[newName] = new AnimationState(this, clip, newName); }
 
