@@ -44,27 +44,28 @@ public class MeshAttach : MonoBehaviour
 
                 //================attach meshes
                 CombineInstance[] combine = new CombineInstance[2];
-                Mesh supmesh = new Mesh();
+                Mesh supmesh;
                 // A copy of the current mesh is the first part, because CombineMeshes replaces the
                 // contents of the mesh it is called on.
                 supmesh = Object.Instantiate(supportmesh) as Mesh;
                 combine[0].mesh = supmesh;
 
-                combine[0].transform = transform.localToWorldMatrix;
+                combine[0].transform = Matrix4x4.identity;
                 if(mfo==true)
                 {
                   combine[1].mesh = targetmesh;
-                  combine[1].transform = meshFromObj.localToWorldMatrix;
+                  combine[1].transform = transform.worldToLocalMatrix * meshFromObj.localToWorldMatrix;
                 }else
                 {
                     combine[1].mesh = mesh2Attach.sharedMesh;
-                    combine[1].transform = mesh2Attach.transform.localToWorldMatrix;
+                    combine[1].transform = transform.worldToLocalMatrix * mesh2Attach.transform.localToWorldMatrix;
 
                 }
                 
                 // This writes into the shared mesh asset, so every object using that mesh changes
                 // too.
                 supportmesh.CombineMeshes(combine);
+                Object.DestroyImmediate(supmesh);
                 attachIt = !attachIt;
                 print("cloned");
             }

@@ -10,7 +10,7 @@ public class MeshPoser : MonoBehaviour {
 
 	public string[]  poses; 	//string for poses	
 	string[] textSplit;		//each number from each pose
-	public int[]  posesToInt;	//compiled number from each pose
+	public long[]  posesToInt;	//compiled number from each pose
 	public int[]  playingArray;	//what is inside the anims
 
 	public int checkpose;
@@ -21,7 +21,7 @@ public class MeshPoser : MonoBehaviour {
 	public int debugFromVert;
 
 	public string[] anims;
-	public int[] animsToInt;
+	public long[] animsToInt;
 	public int checkanim;
 	public bool checkit;
 	public bool stopit;
@@ -42,7 +42,7 @@ public class MeshPoser : MonoBehaviour {
 
 		if (poses.Length > 0) {
 
-			posesToInt = new int[poses.Length];
+			posesToInt = new long[poses.Length];
 
 			for (int x=0; x<poses.Length; x++) {
 				CheckString(x);
@@ -50,7 +50,7 @@ public class MeshPoser : MonoBehaviour {
 		}
 		if (anims.Length > 0) {
 
-			animsToInt = new int[anims.Length];
+			animsToInt = new long[anims.Length];
 
 			for (int x=0; x<anims.Length; x++) {
 				CheckStringAnim(x);
@@ -113,7 +113,7 @@ public class MeshPoser : MonoBehaviour {
 		textSplit = temp_ori.Split(","[0]);	//make an array of the numbers of the string
 		int temp_ori2 = 0;	//temp caller for each number
 		string temp_ori3 = string.Empty;	//number of just the numbers in the string use this to setup poses struct
-		int temp_ori4 = 0;	//temp number of amount of numbers in the string
+		long temp_ori4 = 0;	//temp number of amount of numbers in the string
 
 
 		//compile user numbers into one int for herksort
@@ -145,7 +145,7 @@ public class MeshPoser : MonoBehaviour {
 		textSplit = temp_ori.Split(","[0]);	//make an array of the numbers of the string
 		int temp_ori2 = 0;	//temp caller for each number
 		string temp_ori3 = string.Empty;	//number of just the numbers in the string use this to setup poses struct
-		int temp_ori4 = 0;	//temp number of amount of numbers in the string
+		long temp_ori4 = 0;	//temp number of amount of numbers in the string
 
 
 
@@ -156,14 +156,14 @@ public class MeshPoser : MonoBehaviour {
 			
 			if (w<1) {
 				temp_ori3 = temp_ori2.ToString();
-				temp_ori4 += temp_ori2+10;
+				temp_ori4 += temp_ori2+100;
 				
 			} else {
 				
 				temp_ori3 = temp_ori3 + (","+temp_ori2.ToString());
 				
-				temp_ori4 *= 100;
-				temp_ori4 += temp_ori2+10;
+				temp_ori4 *= 1000;
+				temp_ori4 += temp_ori2+100;
 			}
 		}
 		anims[animInd] = temp_ori3;
@@ -175,14 +175,14 @@ public class MeshPoser : MonoBehaviour {
 
 	public virtual  void ShowPose(int posesindex) {
 	
-		int poseInt = posesToInt[posesindex];
+		long poseInt = posesToInt[posesindex];
 		
 		
 		//to see how big the array needs to be for playing these changes do the following
 		int numbHowManyIndex = 1;
 		
 		//count the int of 10ths to get how much numbers are in the int
-		for(int intSize = poseInt;intSize > 1000; numbHowManyIndex += 1){
+		for(long intSize = poseInt;intSize > 1000; numbHowManyIndex += 1){
 			
 			intSize /= 100;
 		}
@@ -197,7 +197,7 @@ public class MeshPoser : MonoBehaviour {
 		//and get ready to load that number out of poseInt
 		do {
 
-			int temp_ori5 = poseInt %100;	//get the lowest number in poseInt			
+			int temp_ori5 = (int)(poseInt %100);	//get the lowest number in poseInt			
 			numbHowManyIndex --;	//step for array setting details
 			
 			tempPlaying[numbHowManyIndex] = temp_ori5 - 10;	//add number after removing 10, to show we got how much 10ths and remove it		
@@ -233,14 +233,14 @@ public class MeshPoser : MonoBehaviour {
 
 	public virtual  void ShowPoseInvert(int posesindex) {
 		
-		int poseInt = posesToInt[posesindex];
+		long poseInt = posesToInt[posesindex];
 		
 		
 		//to see how big the array needs to be for playing these changes do the following
 		int numbHowManyIndex = 1;
 		
 		//count the int of 10ths to get how much numbers are in the int
-		for(int intSize = poseInt;intSize > 1000; numbHowManyIndex += 1){
+		for(long intSize = poseInt;intSize > 1000; numbHowManyIndex += 1){
 			
 			intSize /= 100;
 		}
@@ -255,7 +255,7 @@ public class MeshPoser : MonoBehaviour {
 		//and get ready to load that number out of poseInt
 		do {
 			
-			int temp_ori5 = poseInt %100;	//get the lowest number in poseInt			
+			int temp_ori5 = (int)(poseInt %100);	//get the lowest number in poseInt			
 			numbHowManyIndex --;	//step for array setting details
 			
 			tempPlaying[numbHowManyIndex] = temp_ori5 - 10;	//add number after removing 10, to show we got how much 10ths and remove it		
@@ -291,33 +291,33 @@ public class MeshPoser : MonoBehaviour {
 
 	public virtual  void PlayAnim(int animindex, int wrap) {
 
-		int animInt = animsToInt[animindex];
+		long animInt = animsToInt[animindex];
 		
 		
 		//to see how big the array needs to be for playing these changes do the following
 		int numbHowManyIndex = 1;
 		
-		//count the int of 10ths to get how much numbers are in the int
-		for(int intSize = animInt;intSize > 1000; numbHowManyIndex += 1){
+		//count the int of 1000ths to get how much numbers are in the int
+		for(long intSize = animInt;intSize >= 1000; numbHowManyIndex += 1){
 			
-			intSize /= 100;
+			intSize /= 1000;
 		}
 		
 		//create array for out playing numbers
 		playingArray = new int[numbHowManyIndex];
 		
 		
-		//figure out how many 10ths to go at a time, as well as get the numbers
+		//figure out how many 1000ths to go at a time, as well as get the numbers
 		//get the numbers toward the end
-		//remove the 10 we used to know the number of 10th to get it down to a single number
+		//remove the 100 we used to know the number of 1000th to get it down to a single number
 		//and get ready to load that number out of animInt
 		do {
 			
-			int temp_ori5 = animInt %100;	//get the lowest number in animInt			
+			int temp_ori5 = (int)(animInt %1000);	//get the lowest number in animInt			
 			numbHowManyIndex --;	//step for array setting details
 			
-			playingArray[numbHowManyIndex] = temp_ori5 - 10;	//add number after removing 10, to show we got how much 10ths and remove it		
-			animInt /= 100;			//move down to find next number
+			playingArray[numbHowManyIndex] = temp_ori5 - 100;	//add number after removing 100, to show we got how much 1000ths and remove it		
+			animInt /= 1000;			//move down to find next number
 			
 		} while (numbHowManyIndex>0);
 
@@ -346,7 +346,7 @@ public class MeshPoser : MonoBehaviour {
 		case 2:
 			looping = true;
 
-			while ( looping ) {
+			while ( looping && playingArray.Length > 1 ) {
 				for(int w = 0; w < playingArray.Length-1; w+=2) {
 					if (!invert) {
 						ShowPose(playingArray[w]);	//start the index at 0
@@ -359,7 +359,11 @@ public class MeshPoser : MonoBehaviour {
 				}
 				
 				for(int v = playingArray.Length-2; v > 1; v-=2) {
-					ShowPose(playingArray[v]);
+					if (!invert) {
+						ShowPose(playingArray[v]);
+					} else {
+						ShowPoseInvert(playingArray[v]);
+					}
 					
 					yield return new WaitForSeconds(playingArray[v+1]*0.1f);
 					
@@ -369,7 +373,7 @@ public class MeshPoser : MonoBehaviour {
 		case 1:
 			looping = true;
 			
-			while ( looping ) {
+			while ( looping && playingArray.Length > 1 ) {
 				for(int u = 0; u < playingArray.Length-1; u+=2) {
 					if (!invert) {
 						ShowPose(playingArray[u]);	//start the index at 0
@@ -384,7 +388,7 @@ public class MeshPoser : MonoBehaviour {
 		default:
 			looping = true;
 
-			while ( looping ) {
+			while ( looping && playingArray.Length > 1 ) {
 				for(int t = 0; t < playingArray.Length-1; t+=2) {
 					if (!invert) {
 						ShowPose(playingArray[t]);	//start the index at 0

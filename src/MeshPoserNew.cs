@@ -14,7 +14,7 @@ public class MeshPoserNew : MonoBehaviour
 
 	private string[] textSplit;
 
-	public int[] posesToInt;
+	public long[] posesToInt;
 
 	public int[] playingArray;
 
@@ -30,7 +30,7 @@ public class MeshPoserNew : MonoBehaviour
 
 	public string[] anims;
 
-	public int[] animsToInt;
+	public long[] animsToInt;
 
 	public int checkanim;
 
@@ -68,7 +68,7 @@ public class MeshPoserNew : MonoBehaviour
 	{
 		if (poses.Length > 0)
 		{
-			posesToInt = new int[poses.Length];
+			posesToInt = new long[poses.Length];
 			for (int i = 0; i < poses.Length; i++)
 			{
 				CheckString(i);
@@ -76,7 +76,7 @@ public class MeshPoserNew : MonoBehaviour
 		}
 		if (anims.Length > 0)
 		{
-			animsToInt = new int[anims.Length];
+			animsToInt = new long[anims.Length];
 			for (int j = 0; j < anims.Length; j++)
 			{
 				CheckStringAnim(j);
@@ -180,7 +180,7 @@ public class MeshPoserNew : MonoBehaviour
 		string entry = poses[PosesInd];
 		textSplit = entry.Split(","[0]);
 		string formatted = string.Empty;
-		int code = 0;
+		long code = 0;
 		for (int i = 0; i < textSplit.Length; i++)
 		{
 			int value = 0;
@@ -206,7 +206,7 @@ public class MeshPoserNew : MonoBehaviour
 		string entry = anims[animInd];
 		textSplit = entry.Split(","[0]);
 		string formatted = string.Empty;
-		int code = 0;
+		long code = 0;
 		for (int i = 0; i < textSplit.Length; i++)
 		{
 			int value = 0;
@@ -214,13 +214,13 @@ public class MeshPoserNew : MonoBehaviour
 			if (i < 1)
 			{
 				formatted = value.ToString();
-				code += value + 10;
+				code += value + 100;
 			}
 			else
 			{
 				formatted = RuntimeServices.op_Addition(RuntimeServices.op_Addition(formatted, ","), value.ToString());
-				code *= 100;
-				code += value + 10;
+				code *= 1000;
+				code += value + 100;
 			}
 		}
 		anims[animInd] = formatted;
@@ -229,9 +229,9 @@ public class MeshPoserNew : MonoBehaviour
 
 	public virtual void ShowPose(int posesindex)
 	{
-		int code = posesToInt[posesindex];
+		long code = posesToInt[posesindex];
 		int count = 1;
-		int rest = code;
+		long rest = code;
 		while (rest > 1000)
 		{
 			count++;
@@ -240,7 +240,7 @@ public class MeshPoserNew : MonoBehaviour
 		int[] parts = new int[count];
 		while (count > 0)
 		{
-			int digits = code % 100;
+			int digits = (int)(code % 100);
 			count--;
 			parts[count] = digits - 10;
 			code /= 100;
@@ -269,9 +269,9 @@ public class MeshPoserNew : MonoBehaviour
 
 	public virtual void ShowPoseInvert(int posesindex)
 	{
-		int code = posesToInt[posesindex];
+		long code = posesToInt[posesindex];
 		int count = 1;
-		int rest = code;
+		long rest = code;
 		while (rest > 1000)
 		{
 			count++;
@@ -280,7 +280,7 @@ public class MeshPoserNew : MonoBehaviour
 		int[] parts = new int[count];
 		while (count > 0)
 		{
-			int digits = code % 100;
+			int digits = (int)(code % 100);
 			count--;
 			parts[count] = digits - 10;
 			code /= 100;
@@ -309,9 +309,9 @@ public class MeshPoserNew : MonoBehaviour
 
 	public virtual void AddPose(int posesindex)
 	{
-		int code = posesToInt[posesindex];
+		long code = posesToInt[posesindex];
 		int count = 1;
-		int rest = code;
+		long rest = code;
 		while (rest > 1000)
 		{
 			count++;
@@ -320,7 +320,7 @@ public class MeshPoserNew : MonoBehaviour
 		int[] parts = new int[count];
 		while (count > 0)
 		{
-			int digits = code % 100;
+			int digits = (int)(code % 100);
 			count--;
 			parts[count] = digits - 10;
 			code /= 100;
@@ -348,9 +348,9 @@ public class MeshPoserNew : MonoBehaviour
 
 	public virtual void ClearPose(int posesindex)
 	{
-		int code = posesToInt[posesindex];
+		long code = posesToInt[posesindex];
 		int count = 1;
-		int rest = code;
+		long rest = code;
 		while (rest > 1000)
 		{
 			count++;
@@ -359,7 +359,7 @@ public class MeshPoserNew : MonoBehaviour
 		int[] parts = new int[count];
 		while (count > 0)
 		{
-			int digits = code % 100;
+			int digits = (int)(code % 100);
 			count--;
 			parts[count] = digits - 10;
 			code /= 100;
@@ -387,21 +387,21 @@ public class MeshPoserNew : MonoBehaviour
 
 	public virtual void PlayAnim(int animindex, int wrap)
 	{
-		int code = animsToInt[animindex];
+		long code = animsToInt[animindex];
 		int count = 1;
-		int rest = code;
-		while (rest > 1000)
+		long rest = code;
+		while (rest >= 1000)
 		{
 			count++;
-			rest /= 100;
+			rest /= 1000;
 		}
 		playingArray = new int[count];
 		while (count > 0)
 		{
-			int digits = code % 100;
+			int digits = (int)(code % 1000);
 			count--;
-			playingArray[count] = digits - 10;
-			code /= 100;
+			playingArray[count] = digits - 100;
+			code /= 1000;
 		}
 		looping = false;
 		StopAllCoroutines();
@@ -429,7 +429,7 @@ public class MeshPoserNew : MonoBehaviour
 			break;
 		case 2:
 			looping = true;
-			while (looping)
+			while (looping && playingArray.Length > 1)
 			{
 				for (j = 0; j < playingArray.Length - 1; j += 2)
 				{
@@ -445,14 +445,21 @@ public class MeshPoserNew : MonoBehaviour
 				}
 				for (j = playingArray.Length - 2; j > 1; j -= 2)
 				{
-					ShowPose(playingArray[j]);
+					if (!invert)
+					{
+						ShowPose(playingArray[j]);
+					}
+					else
+					{
+						ShowPoseInvert(playingArray[j]);
+					}
 					yield return new WaitForSeconds((float)playingArray[j + 1] * 0.1f);
 				}
 			}
 			break;
 		case 1:
 			looping = true;
-			while (looping)
+			while (looping && playingArray.Length > 1)
 			{
 				for (j = 0; j < playingArray.Length - 1; j += 2)
 				{
@@ -470,7 +477,7 @@ public class MeshPoserNew : MonoBehaviour
 			break;
 		default:
 			looping = true;
-			while (looping)
+			while (looping && playingArray.Length > 1)
 			{
 				for (j = 0; j < playingArray.Length - 1; j += 2)
 				{
@@ -583,7 +590,7 @@ public class MeshPoserNew : MonoBehaviour
 
 	public virtual void SubMeshesBySep()
 	{
-		int lastZ = -100000;
+		float lastZ = -100000;
 		int found = 0;
 		submeshes = new int[maxSubmeshes];
 		for (int i = 0; i < zeroVertices.Length; i++)
@@ -599,9 +606,10 @@ public class MeshPoserNew : MonoBehaviour
 			}
 			submeshes[found] = i;
 			Vector3 separator = oriVertices[i];
-			lastZ = (int)separator.z;
+			lastZ = separator.z;
 			found++;
 		}
+		Array.Resize(ref submeshes, found);
 		submeshing = false;
 	}
 
@@ -649,8 +657,8 @@ public class MeshPoserNew : MonoBehaviour
 		{
 			if (!submeshing)
 			{
-				SubMeshesBySep();
 				submeshing = true;
+				SubMeshesBySep();
 			}
 			findSubMeshesBySep = false;
 		}

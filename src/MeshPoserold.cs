@@ -27,7 +27,10 @@ public class MeshPoserold : MonoBehaviour
 
 	public virtual void OnValidate()
 	{
-		FormatString(0);
+		if (poses.Length > 0)
+		{
+			FormatString(0);
+		}
 	}
 
 	public virtual void Start()
@@ -70,13 +73,14 @@ public class MeshPoserold : MonoBehaviour
 		{
 			int value = 0;
 			int.TryParse(textSplit[i], out value);
+			string separator = (formatted.Length > 0) ? "," : string.Empty;
 			if (value > 9)
 			{
-				formatted = RuntimeServices.op_Addition(formatted, value.ToString());
+				formatted = RuntimeServices.op_Addition(RuntimeServices.op_Addition(formatted, separator), value.ToString());
 			}
 			else if (value > 0)
 			{
-				formatted = RuntimeServices.op_Addition(RuntimeServices.op_Addition(formatted, "0"), value.ToString());
+				formatted = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(formatted, separator), "0"), value.ToString());
 			}
 		}
 		poses[stringInd] = formatted;

@@ -2,7 +2,7 @@ using UnityEngine;
 public class RailATC : MonoBehaviour {
 	public float speed = 1.0f;
 	public bool local = false;
-	public Vector3 direction = Vector3.right; // Direction, local vector
+	public Vector3 direction = Vector3.right; // Direction, in local axes when local is set
 	public bool go = false;
 	public bool reverse = false;
 	public bool resetOriPos = false;
@@ -26,10 +26,11 @@ public class RailATC : MonoBehaviour {
 			transform.position = oriPos;
 			resetOriPos = false;
 		}
+		sens = reverse ? -1 : 1;
 		if (go)
 			if (!local)
-				transform.Translate(direction * Time.deltaTime * speed * sens);
+				transform.Translate(direction * Time.deltaTime * speed * sens, Space.World);
 			else
-				transform.Translate((direction.x * transform.right + direction.y * transform.up + direction.z * transform.forward) * Time.deltaTime * speed * sens);
+				transform.Translate((direction.x * transform.right + direction.y * transform.up + direction.z * transform.forward) * Time.deltaTime * speed * sens, Space.World);
 	}
 }

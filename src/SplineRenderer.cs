@@ -35,7 +35,7 @@ public class SplineRenderer : MonoBehaviour {
 	/// <summary> {SplineRenderer}.OnValidate[MonoBehaviour] - Editor script helper </summary>
 	public void OnValidate () {
 		if (linkMode) updatelinks();
-		UpdateLineRenderer();
+		if (lineRenderer != null && points != null) UpdateLineRenderer();
 		}
 	/// <summary> {SplineRenderer}.Start[MonoBehaviour] - This function is called therefore it must exist </summary>
 	public void Start () {

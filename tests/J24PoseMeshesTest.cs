@@ -25,30 +25,40 @@ public class J24PoseMeshesTest
 		return string.Concat(c.GetComponent<MeshFilter>().sharedMesh.vertices.Select(v => v.x != 0 ? '1' : '0'));
 	}
 
+	/// <summary>Whether the call returns within five seconds.</summary>
+	static bool Ends(Action call)
+	{
+		var t = new System.Threading.Thread(() => call()) { IsBackground = true };
+		t.Start();
+		return t.Join(5000);
+	}
+
 	[Fact]
 	public void J24()
 	{
 		MeshPoserNew pn = null; MeshPoser po = null; MeshPoserold old = null; MeshAnim an = null; MeshM2E m2e = null;
 		var scene = new TestScene(() =>
 		{
-			pn = Poser<MeshPoserNew>("New", p => { p.poses = new[] { "0", "1,2", "x" }; p.anims = new string[0]; p.submeshes = new int[3]; p.maxSubmeshes = 3; p.findSubMeshesBySep = true; });
+			pn = Poser<MeshPoserNew>("New", p => { p.poses = new[] { "0", "1,2", "x", "2,1,0,2,1,0" }; p.anims = new[] { "0,1,1,95,3,1", "0,1,1,1", "1" }; p.submeshes = new int[3]; p.maxSubmeshes = 5; p.findSubMeshesBySep = true; });
 			po = Poser<MeshPoser>("Poser", p => { p.poses = new[] { "0", "2" }; p.anims = new[] { "0,1,1,1", "1,1" }; p.submeshes = new[] { 0, 2, 4 }; p.startAtPose0 = true; });
 			old = Poser<MeshPoserold>("Old", p => { p.poses = new[] { "1,12,0,x" }; p.check = p.refresh = true; });
 			an = Poser<MeshAnim>("Anim", p => { p.submeshes = new[] { 0, 2, 4 }; p.checkAnim = true; });
 			m2e = Poser<MeshM2E>("M2E", p => { p.submeshes = new int[3]; p.detectSubMeshes = p.looping = true; p.speed = 10; });
 		});
 		// pose strings to codes (two digits a part, plus ten), separators found by z and by red
-		Assert.Equal(new[] { "0", "1,2", "0" }, pn.poses);
-		Assert.Equal(new[] { 10, 1112, 10 }, pn.posesToInt);
+		Assert.Equal(new[] { "0", "1,2", "0", "2,1,0,2,1,0" }, pn.poses);
+		Assert.Equal(new long[] { 10, 1112, 10, 121110121110 }, pn.posesToInt);
 		Assert.Equal(new[] { 0, 2, 4 }, pn.submeshes);
 		Assert.Equal(new[] { 0, 2, 4 }, m2e.submeshes);
 		pn.ShowPose(1); Assert.Equal("001111", Shown(pn));
 		pn.ShowPoseInvert(1); Assert.Equal("110000", Shown(pn));
 		pn.AddPose(1); pn.ClearPose(0); Assert.Equal("000111", Shown(pn));
 		pn.SendMessage("SwitchPose"); pn.SendMessage("SwitchPose"); Assert.Equal("111000", Shown(pn));
-		// the old poser: digits packed two by two, logged on check; refresh zeroes the mesh
-		Assert.Equal("0112", old.poses[0]);
-		Assert.Contains("] 0112", scene.Output);
+		pn.ShowPose(3); Assert.Equal("111111", Shown(pn));
+		// the old poser: numbers in two digits, logged on check, kept as they are by the next pass; refresh zeroes the mesh
+		Assert.Equal("01,12", old.poses[0]);
+		Assert.Contains("] 12", scene.Output);
+		old.OnValidate(); Assert.Equal("01,12", old.poses[0]);
 		Assert.Equal("000000", Shown(old));
 		// MeshPoser starts at pose 0; SwitchAnim loops the next anim, back to the first after the last
 		Assert.Equal("111000", Shown(po));
@@ -61,6 +71,13 @@ public class J24PoseMeshesTest
 		scene.Run(0.1f); Assert.Equal("111000", Shown(an));
 		int pose = Mathf.FloorToInt(Mathf.Repeat(Time.time * 10, 3));
 		Assert.Equal(new[] { "111000", "001110", "000011" }[pose], Shown(m2e));
+		// three pairs with a long wait play through; ping-pong comes back inverted; a lone number ends at once
+		pn.PlayAnim(0, 3); scene.Run(0.15f); Assert.Equal("001111", Shown(pn));
+		scene.Run(9.5f); Assert.Equal("111111", Shown(pn));
+		pn.invert = true; pn.PlayAnim(1, 2); scene.Run(0.25f); Assert.Equal("110000", Shown(pn));
+		Assert.True(Ends(() => pn.PlayAnim(2, 1)));
+		po.anims = new[] { "0,95,1,1,0,1", "1" }; po.OnValidate(); po.PlayAnim(0, 3); scene.Run(9.55f); Assert.Equal("000011", Shown(po));
+		Assert.True(Ends(() => po.PlayAnim(1, 0)));
 		Assert.DoesNotContain("Error", scene.Output);
 	}
 }

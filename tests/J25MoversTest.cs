@@ -15,17 +15,24 @@ public class J25MoversTest
 	[Fact]
 	public void J25()
 	{
-		GameObject sway = null, rail = null, walker = null, line = null, pivot = null, head = null, spin = null, scroll = null;
+		GameObject sway = null, rail = null, rail2 = null, walker = null, line = null, pivot = null, head = null, spin = null, scroll = null;
+		RailATC r2 = null;
 		var scene = new TestScene(() =>
 		{
 			sway = Obj("Sway", new Vector3(5, 0, 0));
 			wiggleSin w = sway.AddComponent<wiggleSin>();
 			w.latMove = new Vector3(1, 0, 0); w.latSpeed = 2; w.rotMove = Vector3.zero;
+			// turned a quarter about y: not local goes along the world's x, local along its own right
 			rail = Obj("Rail", new Vector3(0, 1, 0));
+			rail.transform.rotation = Quaternion.Euler(0, 90, 0);
 			RailATC r = rail.AddComponent<RailATC>();
 			r.go = r.reverse = true; r.speed = 2;
 			rail.AddComponent<MeshRenderer>().sharedMaterial = Make.Mat("rail", Color.white);
 			rail.AddComponent<feedaxis>();
+			rail2 = Obj("Rail2", Vector3.zero);
+			rail2.transform.rotation = Quaternion.Euler(0, 90, 0);
+			r2 = rail2.AddComponent<RailATC>();
+			r2.local = true; r2.speed = 2;
 			walker = Obj("Walker", Vector3.zero);
 			Transform track = Obj("Track", Vector3.zero).transform;
 			line = Obj("Line", Vector3.zero, track);
@@ -45,10 +52,13 @@ public class J25MoversTest
 		});
 		head.transform.Find("Eyes").SendMessage("LookAt", new Vector3(1, 0, 0));
 		Rig.Near(new Vector3(1, 0, -0.5f).normalized, pivot.transform.forward);
+		r2.go = r2.reverse = true;
+		float t0 = Time.time;
 		scene.Run(3.5f);
 		float t = Time.time;
 		Rig.Near(new Vector3(5 + Mathf.Sin(t * 2), 0, 0), sway.transform.position);
 		Rig.Near(new Vector3(-2 * t, 1, 0), rail.transform.position, 0.01f);
+		Rig.Near(new Vector3(0, 0, 2 * (t - t0)), rail2.transform.position, 0.01f);
 		Assert.Equal(rail.transform.position.x, rail.GetComponent<Renderer>().sharedMaterial.GetFloat("_Prof"));
 		// two straights of 2 and a quarter circle of radius 1 at 2 units/s: the walker ends the last straight
 		Rig.Near(new Vector3(3, 0, 4), walker.transform.position, 0.05f);

@@ -77,6 +77,7 @@ public class SlipsTest
 		new TestScene(() =>
 		{
 			support = new GameObject("Support");
+			support.transform.position = new Vector3(1, 0, 0);
 			MeshAttach a = support.AddComponent<MeshAttach>();
 			support.GetComponent<MeshFilter>().sharedMesh = Make.Quad();
 			GameObject part = new GameObject("Part", typeof(MeshFilter));
@@ -85,7 +86,9 @@ public class SlipsTest
 			a.mesh2Attach = part.GetComponent<MeshFilter>();
 			a.attachIt = true;
 		});
-		Rig.Near(new Vector3(5, 0, 0), support.GetComponent<MeshFilter>().sharedMesh.vertices[4]);
+		// the merged mesh is in the support's own space: its quad stays, the part sits 4 along from it
+		Rig.Near(new Vector3(1, 0, 0), support.GetComponent<MeshFilter>().sharedMesh.vertices[1]);
+		Rig.Near(new Vector3(4, 0, 0), support.GetComponent<MeshFilter>().sharedMesh.vertices[4]);
 	}
 
 	[Fact]

@@ -42,6 +42,7 @@ namespace UnityEngine
 		}
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (obj) Engine.ScheduleDestroy(obj, Time.time + t); }
+		public static void DestroyImmediate(Object obj) { if (obj) Engine.DestroyNow(obj); }
 	}
 
 	public class GameObject : Object

@@ -4,6 +4,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
+	public enum Space { World = 0, Self = 1 }
+
 	public class Transform : Component
 	{
 		Transform parentField;
@@ -45,6 +47,7 @@ namespace UnityEngine
 
 		/// <summary>Moves in local space, as Unity does by default.</summary>
 		public void Translate(Vector3 translation) { position += rotation * translation; }
+		public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.World ? translation : rotation * translation; }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
