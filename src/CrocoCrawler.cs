@@ -339,6 +339,7 @@ public class CrocoCrawler : MonoBehaviour
 		slideObj.position = restpos;
 		slideObj.LookAt(restpos + seg1);
 		lookatBlend = 0;
+		timermove = 0;
 		StartCoroutine(ResetCroco((float)0));
 		gamewon = false;
 		keepingStill = false;
@@ -346,6 +347,7 @@ public class CrocoCrawler : MonoBehaviour
 		explosionY.gameObject.SetActive(false);
 		soundwalking = false;
 		soundtailing = false;
+		tailing = false;
 		source.volume = 1f;
 	}
 

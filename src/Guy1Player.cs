@@ -42,6 +42,7 @@ public class Guy1Player : MonoBehaviour {
 
 	public virtual void ShowSmllSign(){
 		StopAllCoroutines();
+		resulting = false;
 		muteroutine = true;
 		anim["ShowSign"].normalizedTime = 0;
 		anim["ShowSign"].speed = 1;

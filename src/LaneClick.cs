@@ -27,7 +27,7 @@ public class LaneClick : MonoBehaviour {
 	
 	public virtual void SwitchLaunchPhase (bool on) {
 		launchphase = on;
-		if(imactive){
+		if(imactive&&on){
 		transform.parent.SendMessage("PlacePlayStone",transform.position+stonePos);
 		slingObject.SendMessage("SwitchSling",true);
 		slingObject.position = transform.position + Vector3.forward*longueur*-0.38f + Vector3.up*0.05f;

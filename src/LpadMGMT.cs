@@ -373,6 +373,7 @@ public IEnumerator RequestLaunch(float tgtcell) {
 	if (mycolor != 0) myLocalPlayer.SendMessage("Imbusy",mycolor);
 	StartCoroutine(playStone.GetComponent<Pierre2>().Slide (thelength,0,0));
 	playStone = null;
+	loadedCpu = false;
 	loadedcol = 0;
 	yield return new WaitForSeconds(1.0f);
 	slingVal = 0;
@@ -423,6 +424,7 @@ public IEnumerator RemoteLaunch (Vector3 launchdetails) {
 	loadedcol = 0;
 	StartCoroutine(playStone.GetComponent<Pierre2>().Slide (thelength,0,0));
 	playStone = null;
+	loadedCpu = false;
 	yield return new WaitForSeconds(1.0f);
 	slingVal = 0;
 	CleanColor ();
@@ -439,7 +441,7 @@ public void LocalLaunch () {
   thepow *= 0.01f;
 	var thepos = playStone.position.x/blocksize;
 	var thelane = Mathf.FloorToInt(thepos)+1;
-	Vector3 launchdetails = new Vector3(loadedcol,thelane,thepow);
+	Vector3 launchdetails = new Vector3(playStone.GetComponent<Pierre2>().redness,thelane,thepow);
 	if (myLocalPlayer != null) myLocalPlayer.SendMessage("CommandeSendUpLaunchInfo",launchdetails);
 	if (mycolor != 0 && myLocalPlayer != null) myLocalPlayer.SendMessage("Imbusy",mycolor);
 	StartCoroutine(playStone.GetComponent<Pierre2>().Slide (thepow,0,0));
@@ -462,7 +464,7 @@ public void LocalLaunchBpPow (float BpPow) {
     thepow *= 0.01f;
 	var thepos = playStone.position.x/blocksize;
 	var thelane = Mathf.FloorToInt(thepos)+1;
-	Vector3 launchdetails = new Vector3(loadedcol,thelane,thepow);
+	Vector3 launchdetails = new Vector3(playStone.GetComponent<Pierre2>().redness,thelane,thepow);
 	if (myLocalPlayer != null) myLocalPlayer.SendMessage("CommandeSendUpLaunchInfo",launchdetails);
 	if (mycolor != 0 && myLocalPlayer != null) myLocalPlayer.SendMessage("Imbusy",mycolor);
 	StartCoroutine(playStone.GetComponent<Pierre2>().Slide (thepow,0,0));

@@ -200,13 +200,14 @@ public class MboardMGMT : MonoBehaviour
             transform.parent.SendMessage("ChangeVoteShield", true);
             float subject = MessageCol * 100 - Mathf.FloorToInt(MessageCol * 100);
             float colSender = MessageCol * 1000 - Mathf.FloorToInt(MessageCol * 1000);
-            subject = Mathf.RoundToInt(subject * 10);
+            // The sender's digit follows the subject's: truncate, with room for the float's error.
+            subject = Mathf.FloorToInt(subject * 10 + 0.05f);
             colSender = Mathf.RoundToInt(colSender * 10);
             Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Mboard: mesagecol = ", MessageCol), " , sujet = "), subject), " , colsender: "), colSender));
             transform.parent.SendMessage("ChangeVoteShield", true);
             if (mycol0 != colSender - 2)
             {
-                transform.parent.SendMessage("ChangeVoteNotice", subject);
+                transform.parent.SendMessage("ChangeVoteNotice", (int)subject);
             }
             else
             {

@@ -125,7 +125,7 @@ public class OffsetOnClick : UnityEngine.MonoBehaviour
         this.gridLength = (this.URows * this.VColumns);
         if (this.step < 1)
         {
-            this.step = 0;
+            this.step = 1;
         }
 
         if (this.nowdisplayed < 0)

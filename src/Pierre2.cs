@@ -377,14 +377,14 @@ public class Pierre2 : MonoBehaviour
 
     public virtual int FindIndex()
     {
-        float myz = Mathf.Clamp(transform.position.z, 0 , 9 * blocksize - 0.001f);
+        float myz = Mathf.Clamp(transform.position.z, 0 , gridColumns * blocksize - 0.001f);
         int index = Mathf.FloorToInt(myz / blocksize);
 
         maligne = Mathf.FloorToInt(transform.position.x / blocksize);
 
 
 
-        return (index + (maligne * 9));
+        return (index + (maligne * gridColumns));
     }
 
     public virtual void UpdateCurindex()

@@ -55,7 +55,7 @@ VColorFill(Color.white);
 		pinging = true;
 		float decal = Time.time;
 		while (pinging) {
-		frac = Mathf.PingPong(Time.time * 2-decal, 1); //attention
+		frac = Mathf.PingPong((Time.time-decal) * 2, 1); //attention
 		Color32 colblend = Color32.Lerp(fillcollori, fillcol, frac);
 		for ( int j=0; j < 4 ; j++) {
 			int vertnum = index*4 + j;

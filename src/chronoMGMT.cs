@@ -114,7 +114,12 @@ public class chronoMGMT : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         StartCoroutine(Jump());
         float yieldtime = 0;
-        yield return new WaitForSeconds(0.6f);
+        while (yieldtime < 0.6f) {
+            if (stopcountdown)
+                yield break;
+            yieldtime += Time.deltaTime;
+            yield return null;
+        }
 		launcher.SendMessage ("TimeUpLaunch");
 
 	}

@@ -213,8 +213,8 @@ public class clockbutton : MonoBehaviour
 
     public virtual void OnlineSync(int val)
     {
+        StartCoroutine(makeScroll(unite, scrollSpeed, scrollAmount * (val - count)));
         count = val;
-        StartCoroutine(makeScroll(unite, scrollSpeed, scrollAmount * val));
 
     }
 

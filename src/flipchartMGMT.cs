@@ -170,6 +170,7 @@ public class flipchartMGMT : MonoBehaviour
 		//If already flipping, return and warn
 		if (flippingout) {
 			print("newpageturn flipping for turn"+nowturncol+", returned for turn"+turncol);
+			turnstack -= 1;
 			yield break;}
 		
 		//Start the animation

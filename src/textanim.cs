@@ -23,8 +23,9 @@ public class textanim : MonoBehaviour
     }
     
     public virtual void RefreshText (){
-        // With an empty array nothing is shown and the cursor stays put.
-        if (texts.Length < 1) {
+        // With an empty array, or before Start has cached the Text, nothing is shown and the cursor
+        // stays put.
+        if (texts.Length < 1 || myfield == null) {
             return;
         }
         // The cursor wraps before reading, so it stays in range even if texts shrinks; with three

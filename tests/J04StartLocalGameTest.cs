@@ -17,6 +17,14 @@ public class J04StartLocalGameTest
 		Assert.True(Play.Get<AudioSource>("GameMNGR").isPlaying);
 		Assert.Equal(0.1f, Play.Tr("Player1Panel").localScale.x, 3);
 
+		// A page turn queued while a page flips is refused; the next one queued still turns.
+		chart.StartCoroutine(chart.PageTurnRule(true));
+		chart.StartCoroutine(chart.QueuePageTurn(3));
+		Play.Do("wait 1.1");
+		chart.StartCoroutine(chart.QueuePageTurn(4));
+		Assert.True(Play.Get<Animation>("FlipchartPage").IsPlaying("pageturn"));
+		Play.Do("wait 1.1");
+
 		// First click: the players page, its four panels popped.
 		Play.Do("click Flipchart", "wait 1.6");
 		Assert.StartsWith(chart.menumat.name, Play.Get<Renderer>("FlipchartPageHold").sharedMaterial.name);

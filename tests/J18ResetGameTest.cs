@@ -11,6 +11,7 @@ public class J18ResetGameTest
 		Play.Do("click LaunchButton", "wait 0.5");
 		Transform launched = Play.Tr("RedStone(Clone)");
 		Assert.True(launched.position.z > -1);
+		Play.Get<CrocoCrawler>("Croco").tailRdm = new Vector2(0.1f, 0.1f);
 		Play.Do("click ResetPoster", "wait 1", "click ResetButton", "wait 0.4");
 		Assert.Equal(1, Play.Get<Renderer>("BlackFade").material.color.a);
 
@@ -24,6 +25,9 @@ public class J18ResetGameTest
 		Assert.True(Play.Get<AudioSource>("Sono").isPlaying);
 		Assert.True(Play.CamAt("PlayCamPos"));
 		Assert.Equal(-1, Play.Tr("ResetPosterOverlay").localPosition.z);
+		// once the croc is back at rest, its idle tail wags go on
+		Play.Do("wait 2");
+		Assert.Contains(true, Table.Seen(2, () => Play.Get<Animator>("CrocoBody").GetBool("queueB")));
 		Assert.DoesNotContain("Error", console.ToString());
 	}
 }

@@ -35,6 +35,7 @@ public class J22OnlineTurnCallsTest
 		void StartKCD() { P(); }
 		void LiftBGShield(bool b) { P(b); }
 		void PlayerQuit() { P(); }
+		void ChangeVoteNotice(int i) { P(i); } void ChangeVoteShield(bool b) { }
 	}
 
 	internal static readonly Color32[] Colors = { new Color32(200, 50, 100, 255), new Color32(50, 100, 200, 255), new Color32(200, 150, 10, 255), new Color32(50, 200, 100, 255) };
@@ -129,6 +130,8 @@ public class J22OnlineTurnCallsTest
 		Near(2.625f, stone.position.x);
 		Assert.True(stone.position.z > -12.5f);
 		Assert.Contains("Player ColLoadedNowOnServ 3.89", s.Output);
+		pad.SendMessage("RebootPlayerStone");
+		Assert.Contains("wasnt loaded", s.Output);
 		Assert.Contains("GameMNGR StoneHasLaunched", s.Output);
 		Assert.DoesNotContain("Error", s.Output);
 	}
@@ -218,6 +221,7 @@ public class J22OnlineTurnCallsTest
 		Assert.Contains("GameMNGR NowClockCountIs 1234", s.Output);
 		Near(0.1f, Off("reddigit").y);
 		Near(0.4f, Off("greendigit").y);
+		Near(0.2f, Off("bluedigit").y);
 		Assert.DoesNotContain("Error", s.Output);
 	}
 
@@ -271,6 +275,10 @@ public class J22OnlineTurnCallsTest
 		Shows(4, 24);
 		Assert.Equal((Color)Colors[1], Get<Renderer>("strip4").sharedMaterial.GetColor("_Fill"));
 		Assert.Contains("Filled StripMessage 40.25", s.Output);
+		// a vote: subject 3, from colour 5
+		board.SendMessage("PushStripMessage", 77.0035f);
+		s.Run(1);
+		Assert.Contains("GameMNGR ChangeVoteNotice 3", s.Output);
 	}
 
 	internal static void Notes()

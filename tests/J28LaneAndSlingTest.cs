@@ -53,6 +53,10 @@ public class J28LaneAndSlingTest
 		pad.BroadcastMessage("SwitchLaunchPhase", true);
 		Rig.Near(new Vector3(0.875f, 0, -5.5f), stone.position);
 		Rig.Near(new Vector3(0.875f, 0.05f, -4.52f), sling.transform.position);
+		// the launch phase ending leaves the stone where it is
+		pad.GetComponent<LpadMGMT>().PlacePlayStone(new Vector3(0.875f, 0, -5));
+		pad.BroadcastMessage("SwitchLaunchPhase", false);
+		Rig.Near(new Vector3(0.875f, 0, -5), stone.position);
 		// over lane 6 (ObjClick): there at once; a click launches the stone with the sling's power
 		Rig.Point(obj.transform.position);
 		scene.Run(0.05f);

@@ -134,6 +134,7 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public float GetFloat(string name) { return Get<float>(name); }
 		public int GetInteger(string name) { return Get<int>(name); }
+		public bool GetBool(string name) { return Get<bool>(name); }
 		T Get<T>(string name) { object v; return parameters.TryGetValue(name, out v) && v is T ? (T)v : default(T); }
 		internal override void AfterClone() { parameters = new Dictionary<string, object>(parameters); }
 	}
