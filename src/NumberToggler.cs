@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using System;
 using Boo.Lang.Runtime;
 using UnityEngine.UI;
-using Extensions = Boo.Lang.Runtime.Extensions;
 
 [Serializable]
 public class NumberToggler : UnityEngine.MonoBehaviour

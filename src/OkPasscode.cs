@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using Boo.Lang.Runtime;
 using UnityEngine.UI;
-using Extensions = Boo.Lang.Runtime.Extensions;
 
 [Serializable]
 public class OkPasscode : UnityEngine.MonoBehaviour

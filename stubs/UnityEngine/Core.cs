@@ -211,9 +211,3 @@ namespace UnityScript.Lang
 	// Stand-in for the Unity engine: UnityScript's array type, named by the scripts and never used.
 	public class Array { }
 }
-
-namespace Boo.Lang.Runtime
-{
-	// Stand-in for the Unity engine: Boo's extension holder, named by the scripts and never used.
-	public static class Extensions { }
-}
