@@ -911,7 +911,7 @@ public class CrocoCrawler : MonoBehaviour
 			lookatBlend += Time.deltaTime * bspeed;
 			yield return null;
 		}
-		MonoBehaviour.print(RuntimeServices.op_Addition("headblended: ", lookatBlend));
+		MonoBehaviour.print("headblended: " + lookatBlend);
 	}
 
 	/// <summary>

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -92,7 +91,7 @@ public class MatchDispPanel : MonoBehaviour
                 ((Component)textObjs[i].transform.parent).SendMessage("AffectButtonSprite", 4);
                 text2 = "001";
             }
-            ((Component)textObjs[i].transform.parent).SendMessage("AssignOriginalName", RuntimeServices.op_Addition(RuntimeServices.op_Addition(text, String.Empty), text2));
+            ((Component)textObjs[i].transform.parent).SendMessage("AssignOriginalName", text + text2);
             if (text2 == "000")
             {
                 component.text = text;
@@ -149,7 +148,7 @@ public class MatchDispPanel : MonoBehaviour
         {
             maxpage = num1;
         }
-        component.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(String.Empty, num1), "/"), maxpage);
+        component.text = num1 + "/" + maxpage;
     }
 
     public virtual void Update()

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using System.Collections;
 
@@ -113,7 +112,7 @@ public class MboardMGMT : MonoBehaviour
             queuefill = 0;
         }
         messagesqueue[queuefill] = MessageCol;
-        Debug.Log(RuntimeServices.op_Addition("Filled StripMessage ", MessageCol));
+        Debug.Log("Filled StripMessage " + MessageCol);
         queuefill++;
         StartCoroutine(ReadQueue());
         filling = false;
@@ -203,7 +202,7 @@ public class MboardMGMT : MonoBehaviour
             // The sender's digit follows the subject's: truncate, with room for the float's error.
             subject = Mathf.FloorToInt(subject * 10 + 0.05f);
             colSender = Mathf.RoundToInt(colSender * 10);
-            Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Mboard: mesagecol = ", MessageCol), " , sujet = "), subject), " , colsender: "), colSender));
+            Debug.Log("Mboard: mesagecol = " + MessageCol + " , sujet = " + subject + " , colsender: " + colSender);
             transform.parent.SendMessage("ChangeVoteShield", true);
             if (mycol0 != colSender - 2)
             {

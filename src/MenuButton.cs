@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using System.Collections;
 
@@ -55,14 +54,14 @@ public class MenuButton : MonoBehaviour
         }
         else if (action == 0)
         {
-            MonoBehaviour.print(RuntimeServices.op_Addition(RuntimeServices.op_Addition("clicked on", transform.name), " , No action"));
+            MonoBehaviour.print("clicked on" + transform.name + " , No action");
             Deactivate();
             deactivclick = true;
             yield return new WaitForSeconds(1);
         }
         else
         {
-            MonoBehaviour.print(RuntimeServices.op_Addition(RuntimeServices.op_Addition("clicked on", transform.name), " - (default switch) "));
+            MonoBehaviour.print("clicked on" + transform.name + " - (default switch) ");
         }
     }
 

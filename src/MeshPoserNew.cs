@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -192,7 +191,7 @@ public class MeshPoserNew : MonoBehaviour
 			}
 			else
 			{
-				formatted = RuntimeServices.op_Addition(RuntimeServices.op_Addition(formatted, ","), value.ToString());
+				formatted = formatted + "," + value.ToString();
 				code *= 100;
 				code += value + 10;
 			}
@@ -218,7 +217,7 @@ public class MeshPoserNew : MonoBehaviour
 			}
 			else
 			{
-				formatted = RuntimeServices.op_Addition(RuntimeServices.op_Addition(formatted, ","), value.ToString());
+				formatted = formatted + "," + value.ToString();
 				code *= 1000;
 				code += value + 100;
 			}

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -59,7 +58,7 @@ public class MeshPoserold : MonoBehaviour
 		{
 			int value = 0;
 			int.TryParse(textSplit[i], out value);
-			formatted = RuntimeServices.op_Addition(RuntimeServices.op_Addition(formatted, "|"), value.ToString());
+			formatted = formatted + "|" + value.ToString();
 		}
 		poses[stringInd] = formatted;
 	}
@@ -76,11 +75,11 @@ public class MeshPoserold : MonoBehaviour
 			string separator = (formatted.Length > 0) ? "," : string.Empty;
 			if (value > 9)
 			{
-				formatted = RuntimeServices.op_Addition(RuntimeServices.op_Addition(formatted, separator), value.ToString());
+				formatted = formatted + separator + value.ToString();
 			}
 			else if (value > 0)
 			{
-				formatted = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(formatted, separator), "0"), value.ToString());
+				formatted = formatted + separator + "0" + value.ToString();
 			}
 		}
 		poses[stringInd] = formatted;

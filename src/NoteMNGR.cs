@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -87,7 +86,7 @@ public class NoteMNGR : MonoBehaviour
 		noteRenderer.sharedMaterial.SetColor("_Fill", ownColor);
 		noteRenderer = anotice.GetComponent<Renderer>();
 		noteRenderer.sharedMaterial.SetColor("_Color5", ownColor);
-		Debug.Log(RuntimeServices.op_Addition("Notebook got its color: ", (object)mycol));
+		Debug.Log("Notebook got its color: " + mycol);
 	}
 
 	public virtual void HBChangeOn(float thelightHB)
