@@ -214,7 +214,7 @@ public class CrocoCrawler : MonoBehaviour
 		foodpos = Vector3.zero;
 		lookatlimit = 60f;
 		slidespeed = 1f;
-		slideCurve = new AnimationCurve(new Keyframe((float)0, (float)0), new Keyframe((float)1, (float)1));
+		slideCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
 		walkspd = 1.5f;
 		approachTime = 1f;
 		leanin = 0.2f;
@@ -271,8 +271,8 @@ public class CrocoCrawler : MonoBehaviour
 			Gizmos.color = Color.magenta;
 			Gizmos.DrawLine(foodpos, foodpos + Vector3.up);
 			Gizmos.color = Color.yellow;
-			Gizmos.DrawLine(new Vector3((float)0, 0.1f, eatclampLeft), new Vector3(3f, 0.1f, eatclampLeft));
-			Gizmos.DrawLine(new Vector3((float)0, 0.1f, eatclampRight), new Vector3(3f, 0.1f, eatclampRight));
+			Gizmos.DrawLine(new Vector3(0, 0.1f, eatclampLeft), new Vector3(3f, 0.1f, eatclampLeft));
+			Gizmos.DrawLine(new Vector3(0, 0.1f, eatclampRight), new Vector3(3f, 0.1f, eatclampRight));
 		}
 	}
 
@@ -281,13 +281,13 @@ public class CrocoCrawler : MonoBehaviour
 		// The AudioSource is on this object, while the Animator and CrocoAnim are read from
 		// slideObj.
 		source = GetComponent<AudioSource>();
-		myanimator = (Animator)slideObj.GetComponent(typeof(Animator));
+		myanimator = slideObj.GetComponent<Animator>();
 	}
 
 	public virtual void Start()
 	{
 		finallookvec = headbone.forward;
-		crocoanimscript = (CrocoAnim)slideObj.GetComponent(typeof(CrocoAnim));
+		crocoanimscript = slideObj.GetComponent<CrocoAnim>();
 		eatvec = foodpos - waitpos;
 		eatpos = foodpos - eatvec.normalized * mouthTorsoD;
 		tgtpos = restpos;
@@ -296,7 +296,7 @@ public class CrocoCrawler : MonoBehaviour
 		// The arc lies in the plane of the two segments; seg1R is seg1 turned 90 degrees in that
 		// plane, and findpos puts the arc centre one rayon along it from turnstartpos.
 		Vector3 planeN = Vector3.Cross(seg1, seg2);
-		seg1R = Quaternion.AngleAxis((float)90, planeN) * seg1;
+		seg1R = Quaternion.AngleAxis(90, planeN) * seg1;
 		seg1R = seg1R.normalized;
 		seg1N = seg1.normalized;
 		tgtfor = seg1N;
@@ -340,7 +340,7 @@ public class CrocoCrawler : MonoBehaviour
 		slideObj.LookAt(restpos + seg1);
 		lookatBlend = 0;
 		timermove = 0;
-		StartCoroutine(ResetCroco((float)0));
+		StartCoroutine(ResetCroco(0));
 		gamewon = false;
 		keepingStill = false;
 		waitingatstart = false;
@@ -649,7 +649,7 @@ public class CrocoCrawler : MonoBehaviour
 		// Landing 3 s, statewait 1 s and a 0.6 trip at walkspd 1.5 (0.4 s) give 1.6 s of waiting
 		// before the walk.
 		float waittilgo = tgtLandTime - (triptime + statewait);
-		if (!(waittilgo <= (float)0))
+		if (!(waittilgo <= 0))
 		{
 			yield return new WaitForSeconds(waittilgo);
 		}
@@ -667,7 +667,7 @@ public class CrocoCrawler : MonoBehaviour
 			StartCoroutine(openmouth(opentime));
 			source.PlayOneShot(opensound, 1f);
 		}
-		float i = (float)0;
+		float i = 0;
 		while (i < triptime)
 		{
 			float progress = i / triptime;
@@ -721,7 +721,7 @@ public class CrocoCrawler : MonoBehaviour
 		// the start and the end.
 		float triptime = tripdist / slidespeed;
 		float waittilgo = tgtLandTime - (triptime + statewait);
-		if (!(waittilgo <= (float)0))
+		if (!(waittilgo <= 0))
 		{
 			yield return new WaitForSeconds(waittilgo);
 		}
@@ -736,7 +736,7 @@ public class CrocoCrawler : MonoBehaviour
 		source.PlayOneShot(opensound, 1f);
 		yield return new WaitForSeconds(0.2f);
 		source.PlayOneShot(glissesound, 1f);
-		float i = (float)0;
+		float i = 0;
 		while (i < triptime)
 		{
 			float progress = i / triptime;
@@ -784,7 +784,7 @@ public class CrocoCrawler : MonoBehaviour
 		// Holds the open mouth until the landing time plus 0.5 s, then sends Guy3ShowSign with
 		// false rather than true.
 		float sightime = tgtLandTime - statewait;
-		if (!(sightime <= (float)0))
+		if (!(sightime <= 0))
 		{
 			yield return new WaitForSeconds(sightime);
 		}
@@ -826,7 +826,7 @@ public class CrocoCrawler : MonoBehaviour
 		// Counting from the call, the chomp comes at delay - 0.1 s and the explosion at delay +
 		// 0.05 s, placed 0.4 units along world forward from the head bone, and hidden 1.5 s later.
 		yield return new WaitForSeconds(delay - 1.5f);
-		StartCoroutine(openmouth((float)0));
+		StartCoroutine(openmouth(0));
 		source.PlayOneShot(opensound, 1f);
 		yield return new WaitForSeconds(1.4f);
 		source.PlayOneShot(chompavionsound, 1f);

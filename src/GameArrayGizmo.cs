@@ -27,7 +27,7 @@ public class GameArrayGizmo : MonoBehaviour
 	public virtual void Awake()
 	{
 		cases = new float[lignes * colonnes];
-		tilescript = (TileColor)tiles.GetComponent(typeof(TileColor));
+		tilescript = tiles.GetComponent<TileColor>();
 	}
 	
 	public virtual void InitPlayerColor(Color32[] thecolors)

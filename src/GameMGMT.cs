@@ -221,12 +221,12 @@ public class GameMGMT : MonoBehaviour
 					float monx = lane * 0.35f + 0.175f;
 					newStone.position = new Vector3(monx, stonecol * 0.001f, zpos);
 						
-					((Pierre2)newStone.GetComponent(typeof(Pierre2))).grid = gridMNGR;
-					((Pierre2)newStone.GetComponent(typeof(Pierre2))).coucou = coucouMNGR;
-					((Pierre2)newStone.GetComponent(typeof(Pierre2))).redness =
+					newStone.GetComponent<Pierre2>().grid = gridMNGR;
+					newStone.GetComponent<Pierre2>().coucou = coucouMNGR;
+					newStone.GetComponent<Pierre2>().redness =
 						stonecol;
-					((Pierre2)newStone.GetComponent(typeof(Pierre2))).firstslide = false;
-					((Pierre2)newStone.GetComponent(typeof(Pierre2))).UpdateCurindex();
+					newStone.GetComponent<Pierre2>().firstslide = false;
+					newStone.GetComponent<Pierre2>().UpdateCurindex();
 					ticks++;
 					if (ticks > 10)
 					{

@@ -43,7 +43,7 @@ public class GridEditor : MonoBehaviour {
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			if(Physics.Raycast(ray, out hit) && hit.transform == transform){
 				FindIndex( (hit.point.x ) ,(hit.point.z ) );
-				if(!outOfGrid)transform.parent.SendMessage ("SwitchColor" ,(object) currentindex);
+				if(!outOfGrid)transform.parent.SendMessage ("SwitchColor" ,currentindex);
 			}
 		}
 	

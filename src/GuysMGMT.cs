@@ -58,9 +58,9 @@ public class GuysMGMT : MonoBehaviour
 	
 	
 	public virtual void Start(){
-		guy1script=(guy1.GetComponent(typeof(Guy1Player)) as Guy1Player);
-		guy2script=(guy2.GetComponent(typeof(Guy2Player)) as Guy2Player);
-		guy3script=(guy3.GetComponent(typeof(Guy3Player)) as Guy3Player);
+		guy1script=guy1.GetComponent<Guy1Player>();
+		guy2script=guy2.GetComponent<Guy2Player>();
+		guy3script=guy3.GetComponent<Guy3Player>();
 		
 		redTurn=true;
 		countCloses=cycleMissMaxIndx+1;
@@ -137,7 +137,7 @@ public class GuysMGMT : MonoBehaviour
 			{
 			if(!muted3 && !showing)
 				{
-					float delay=drinkfreq + UnityEngine.Random.Range((float)0, drinkvar);
+					float delay=drinkfreq + UnityEngine.Random.Range(0f, drinkvar);
 					yield return new WaitForSeconds(delay);
 					StartCoroutine(guy3script.Drink());
 					
@@ -197,7 +197,7 @@ public class GuysMGMT : MonoBehaviour
 	{
 		while(cycleidle){
 		
-		float delay=grattefreq + UnityEngine.Random.Range((float)0, grattevar);
+		float delay=grattefreq + UnityEngine.Random.Range(0f, grattevar);
 		yield return new WaitForSeconds(delay);
 		if(!muted2)
 			{

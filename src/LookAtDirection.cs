@@ -21,9 +21,9 @@ public class LookAtDirection : MonoBehaviour {
 	public virtual void Start () {}
 	
 	public virtual void LookAt (Vector3 VecIn) {
-		Vector3 newdir = transform.parent.GetComponent<Transform>().right* VecIn.x + transform.parent.GetComponent<Transform>().up* VecIn.y + transform.parent.GetComponent<Transform>().forward* -dampen;;
+		Vector3 newdir = transform.parent.right* VecIn.x + transform.parent.up* VecIn.y + transform.parent.forward* -dampen;
 		tgtpos = transform.parent.position + newdir;
-		pivoteur.LookAt(tgtpos ,transform.parent.GetComponent<Transform>().up  );
+		pivoteur.LookAt(tgtpos ,transform.parent.up  );
 		pivoteur.Rotate(rotatefix.x,rotatefix.y,rotatefix.z);
 	}
 	

@@ -54,12 +54,12 @@ public class MatchDispPanel : MonoBehaviour
             AffectSpriteToButton(prevPageButton, lArrowActive);
             EnableButton(prevPageButton, true);
         }
-        int num1 = Mathf.Min(((Array)textObjs).Length, ((Array)matchesArray).Length);
+        int num1 = Mathf.Min(textObjs.Length, matchesArray.Length);
         for (int i = 0; i < num1; i++)
         {
             Text component = textObjs[i].GetComponent<Text>();
             string text = "........0000";
-            if ((object)matchesArray[i] != null)
+            if (matchesArray[i] != null)
             {
                 text = matchesArray[i];
             }
@@ -72,35 +72,35 @@ public class MatchDispPanel : MonoBehaviour
             text = text.Substring(0, text.Length - 4);
             if (text3 == "0")
             {
-                ((Component)textObjs[i].transform.parent).SendMessage("AffectButtonSprite", (object)0);
+                textObjs[i].transform.parent.SendMessage("AffectButtonSprite", (object)0);
             }
             else if (text3 == "1")
             {
-                ((Component)textObjs[i].transform.parent).SendMessage("AffectButtonSprite", 1);
+                textObjs[i].transform.parent.SendMessage("AffectButtonSprite", 1);
             }
             else if (text3 == "2")
             {
-                ((Component)textObjs[i].transform.parent).SendMessage("AffectButtonSprite", 2);
+                textObjs[i].transform.parent.SendMessage("AffectButtonSprite", 2);
             }
             else if (text3 == "3")
             {
-                ((Component)textObjs[i].transform.parent).SendMessage("AffectButtonSprite", 3);
+                textObjs[i].transform.parent.SendMessage("AffectButtonSprite", 3);
             }
             else
             {
-                ((Component)textObjs[i].transform.parent).SendMessage("AffectButtonSprite", 4);
+                textObjs[i].transform.parent.SendMessage("AffectButtonSprite", 4);
                 text2 = "001";
             }
-            ((Component)textObjs[i].transform.parent).SendMessage("AssignOriginalName", text + text2);
+            textObjs[i].transform.parent.SendMessage("AssignOriginalName", text + text2);
             if (text2 == "000")
             {
                 component.text = text;
-                component.color = (Color)colorOpenMatch;
+                component.color = colorOpenMatch;
             }
             else
             {
                 component.text = text;
-                component.color = (Color)colorPrivateMatch;
+                component.color = colorPrivateMatch;
             }
         }
     }
@@ -137,7 +137,7 @@ public class MatchDispPanel : MonoBehaviour
     public virtual void EnableButton(GameObject thebutton, bool onoff)
     {
         Button component = thebutton.GetComponent<Button>();
-        ((Selectable)component).interactable = onoff;
+        component.interactable = onoff;
     }
 
     public virtual void refreshPageTracker()

@@ -70,7 +70,7 @@ public class MboardMGMT : MonoBehaviour
 
     public virtual void resetMQ()
     {
-        for (int i = 0; i < ((Array)messagesqueue).Length; i++)
+        for (int i = 0; i < messagesqueue.Length; i++)
         {
             messagesqueue[i] = 100;
         }
@@ -80,8 +80,8 @@ public class MboardMGMT : MonoBehaviour
     {
         mycol0 = thecol - 2;
         Renderer component = boardframe.GetComponent<Renderer>();
-        component.sharedMaterial.SetColor("_Color4", (Color)colorFrames[mycol0]);
-        ((Component)smllNote).SendMessage("SlideTexture", mycol0);
+        component.sharedMaterial.SetColor("_Color4", colorFrames[mycol0]);
+        smllNote.SendMessage("SlideTexture", mycol0);
     }
 
     public virtual IEnumerator PauseMboard(bool onoff)
@@ -107,7 +107,7 @@ public class MboardMGMT : MonoBehaviour
             yield return null;
         }
         filling = true;
-        if (queuefill > ((Array)messagesqueue).Length - 1)
+        if (queuefill > messagesqueue.Length - 1)
         {
             queuefill = 0;
         }
@@ -136,7 +136,7 @@ public class MboardMGMT : MonoBehaviour
             yield return new WaitForSeconds(scrollspeed);
             messagesqueue[queueread] = 100;
             queueread++;
-            if (queueread > ((Array)messagesqueue).Length - 1)
+            if (queueread > messagesqueue.Length - 1)
             {
                 queueread = 0;
             }
@@ -188,7 +188,7 @@ public class MboardMGMT : MonoBehaviour
         UpdateMessages();
         if (mainMessage == 95)
         {
-            ((Component)sono).SendMessage("PlayCap");
+            sono.SendMessage("PlayCap");
         }
         else
         {
@@ -226,57 +226,57 @@ public class MboardMGMT : MonoBehaviour
         int col = msg % 4;
         if (msg < 16 && col == mycol0)
         {
-            rend1.material.SetColor("_Fill", (Color)colorPlayers[col]);
+            rend1.material.SetColor("_Fill", colorPlayers[col]);
             msg += 4;
         }
         if (msg > 15 && msg < 56)
         {
-            rend1.material.SetColor("_Fill", (Color)colorPlayers[col]);
+            rend1.material.SetColor("_Fill", colorPlayers[col]);
             msg -= col;
         }
-        ((Component)strip1).SendMessage("ScaleTexture", msg);
+        strip1.SendMessage("ScaleTexture", msg);
 
         msg = messages[1];
         col = msg % 4;
         if (msg < 16 && col == mycol0)
         {
-            rend2.material.SetColor("_Fill", (Color)colorPlayers[col]);
+            rend2.material.SetColor("_Fill", colorPlayers[col]);
             msg += 4;
         }
         if (msg > 15 && msg < 56)
         {
-            rend2.material.SetColor("_Fill", (Color)colorPlayers[col]);
+            rend2.material.SetColor("_Fill", colorPlayers[col]);
             msg -= col;
         }
-        ((Component)strip2).SendMessage("ScaleTexture", msg);
+        strip2.SendMessage("ScaleTexture", msg);
 
         msg = messages[2];
         col = msg % 4;
         if (msg < 16 && col == mycol0)
         {
-            rend3.material.SetColor("_Fill", (Color)colorPlayers[col]);
+            rend3.material.SetColor("_Fill", colorPlayers[col]);
             msg += 4;
         }
         if (msg > 15 && msg < 56)
         {
-            rend3.material.SetColor("_Fill", (Color)colorPlayers[col]);
+            rend3.material.SetColor("_Fill", colorPlayers[col]);
             msg -= col;
         }
-        ((Component)strip3).SendMessage("ScaleTexture", msg);
+        strip3.SendMessage("ScaleTexture", msg);
 
         msg = messages[3];
         col = msg % 4;
         if (msg < 16 && col == mycol0)
         {
-            rend4.material.SetColor("_Fill", (Color)colorPlayers[col]);
+            rend4.material.SetColor("_Fill", colorPlayers[col]);
             msg += 4;
         }
         if (msg > 15 && msg < 56)
         {
-            rend4.material.SetColor("_Fill", (Color)colorPlayers[col]);
+            rend4.material.SetColor("_Fill", colorPlayers[col]);
             msg -= col;
         }
-        ((Component)strip4).SendMessage("ScaleTexture", msg);
+        strip4.SendMessage("ScaleTexture", msg);
     }
 
     public virtual void ShowAndActivate()

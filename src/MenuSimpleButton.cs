@@ -51,7 +51,7 @@ public class MenuSimpleButton : MonoBehaviour
 
 		//make all colleagues greyed
 		for (int i = 0; i < colleagues.Length; i++) {
-			Transform Ocol = colleagues [i] as Transform;
+			Transform Ocol = colleagues [i];
 			Ocol.SendMessage ("ShowGreyedPose", SendMessageOptions.DontRequireReceiver);
 		}
 	}

@@ -50,7 +50,7 @@ public class MeshAnim : MonoBehaviour
 	{
 		// Reading .mesh gives this object its own mesh instance, so vertex edits leave the shared
 		// asset alone.
-		mesh = (transform.GetComponent (typeof(MeshFilter)) as MeshFilter).mesh;
+		mesh = transform.GetComponent<MeshFilter> ().mesh;
 
 		oriVertices = mesh.vertices;
 		// New Vector3 arrays already hold zeros, so these are all-zero without calling initZero.
@@ -70,14 +70,14 @@ public class MeshAnim : MonoBehaviour
 	{
 
 
-		mesh.vertices = zeroVertices as Vector3[];
+		mesh.vertices = zeroVertices;
 
 	}
 
 	public virtual void  ResetMesh ()
 	{
 
-		mesh.vertices = oriVertices as Vector3[];
+		mesh.vertices = oriVertices;
 	}
 
 
@@ -106,7 +106,7 @@ public class MeshAnim : MonoBehaviour
 
 	
 
-		mesh.vertices = modedVertices as Vector3[];
+		mesh.vertices = modedVertices;
 	}
 
 
@@ -120,7 +120,7 @@ public class MeshAnim : MonoBehaviour
 			modedVertices [i] = oriVertices [i];
 		}
 
-		mesh.vertices = modedVertices as Vector3[];
+		mesh.vertices = modedVertices;
 	}
 
 

@@ -47,7 +47,7 @@ public class MeshAttach : MonoBehaviour
                 Mesh supmesh;
                 // A copy of the current mesh is the first part, because CombineMeshes replaces the
                 // contents of the mesh it is called on.
-                supmesh = Object.Instantiate(supportmesh) as Mesh;
+                supmesh = Object.Instantiate(supportmesh);
                 combine[0].mesh = supmesh;
 
                 combine[0].transform = Matrix4x4.identity;

@@ -46,7 +46,7 @@ public class MeshM2E : MonoBehaviour
 //  ======== START
     public virtual void  Start()
     {
-        mesh = (transform.GetComponent(typeof(MeshFilter)) as MeshFilter).mesh;
+        mesh = transform.GetComponent<MeshFilter>().mesh;
 
         oriVertices = mesh.vertices;
         zeroVertices = new Vector3[mesh.vertices.Length];		
@@ -99,7 +99,7 @@ public class MeshM2E : MonoBehaviour
             modedVertices [i] = oriVertices [i];
         }
 
-        mesh.vertices = modedVertices as Vector3[];
+        mesh.vertices = modedVertices;
     }
 
     public virtual void  initZero()
@@ -113,12 +113,12 @@ public class MeshM2E : MonoBehaviour
 
     public virtual void  ZeroOutMesh()
     {
-        mesh.vertices = zeroVertices as Vector3[];
+        mesh.vertices = zeroVertices;
     }
 
     public virtual void  ResetMesh()
     {
-        mesh.vertices = oriVertices as Vector3[];
+        mesh.vertices = oriVertices;
     }
 
 //    ========================================================

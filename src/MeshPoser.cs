@@ -73,7 +73,7 @@ public class MeshPoser : MonoBehaviour {
 
 	public virtual void Start () {
 
-		mesh = ((MeshFilter)transform.GetComponent(typeof(MeshFilter))).mesh;
+		mesh = transform.GetComponent<MeshFilter>().mesh;
 
 		oriVertices = mesh.vertices;	//save our original vertex positions
 		zeroVertices = new Vector3[mesh.vertices.Length];	//create an array of 0 from the array of the original vertices

@@ -117,7 +117,7 @@ public class MeshPoserNew : MonoBehaviour
 
 	public virtual void Start()
 	{
-		mesh = ((MeshFilter)transform.GetComponent(typeof(MeshFilter))).mesh;
+		mesh = transform.GetComponent<MeshFilter>().mesh;
 		oriVertices = mesh.vertices;
 		zeroVertices = new Vector3[mesh.vertices.Length];
 		modedVertices = new Vector3[mesh.vertices.Length];

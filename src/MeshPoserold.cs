@@ -34,7 +34,7 @@ public class MeshPoserold : MonoBehaviour
 
 	public virtual void Start()
 	{
-		mesh = ((MeshFilter)transform.GetComponent(typeof(MeshFilter))).mesh;
+		mesh = transform.GetComponent<MeshFilter>().mesh;
 		oriVertices = mesh.vertices;
 		zeroVertices = new Vector3[mesh.vertices.Length];
 	}

@@ -29,9 +29,9 @@ public class MouseMGMT : MonoBehaviour
 
 	public virtual void Start()
 	{
-		monlabel = (LabelSympa)gameObject.GetComponent(typeof(LabelSympa));
+		monlabel = gameObject.GetComponent<LabelSympa>();
 		activeObj = null;
-		sonoscript = (sonoBlaster)sono.GetComponent(typeof(sonoBlaster));
+		sonoscript = sono.GetComponent<sonoBlaster>();
 	}
 
 	public virtual void Update()

@@ -53,7 +53,7 @@ public class NoteMNGR : MonoBehaviour
 	public virtual void MyColIs(int thecol)
 	{
 		mycol = thecol;
-		Color32 ownColor = new Color32((byte)100, (byte)100, (byte)100, byte.MaxValue);
+		Color32 ownColor = new Color32(100, 100, 100, byte.MaxValue);
 		if (mycol == 2)
 		{
 			ownColor = colorRed;
@@ -97,7 +97,7 @@ public class NoteMNGR : MonoBehaviour
 		}
 		Vector4 presence = refprezvec;
 		int colorIndex = Mathf.FloorToInt(thelightHB + 0.05f);
-		float level = thelightHB - (float)colorIndex;
+		float level = thelightHB - colorIndex;
 		if (!(level <= 0.3f))
 		{
 			level = 1f;

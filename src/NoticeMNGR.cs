@@ -51,13 +51,13 @@ public class NoticeMNGR : UnityEngine.MonoBehaviour
 
     public NoticeMNGR()
     {
-        this.colorRed = new UnityEngine.Color32(((byte)(200)), ((byte)(50)), ((byte)(100)), ((byte)(255)));
-        this.colorBlue = new UnityEngine.Color32(((byte)(50)), ((byte)(100)), ((byte)(200)), ((byte)(255)));
-        this.colorYellow = new UnityEngine.Color32(((byte)(200)), ((byte)(150)), ((byte)(10)), ((byte)(255)));
-        this.colorGreen = new UnityEngine.Color32(((byte)(50)), ((byte)(200)), ((byte)(100)), ((byte)(255)));
+        this.colorRed = new UnityEngine.Color32(200, 50, 100, 255);
+        this.colorBlue = new UnityEngine.Color32(50, 100, 200, 255);
+        this.colorYellow = new UnityEngine.Color32(200, 150, 10, 255);
+        this.colorGreen = new UnityEngine.Color32(50, 200, 100, 255);
         this.previewNotice = 1;
         this.previewColor = 2;
-        this.pColor = new UnityEngine.Color32(((byte)(200)), ((byte)(20)), ((byte)(100)), ((byte)(255)));
+        this.pColor = new UnityEngine.Color32(200, 20, 100, 255);
     }
 
     public virtual void OnValidate()
@@ -114,9 +114,9 @@ public class NoticeMNGR : UnityEngine.MonoBehaviour
         this.boutonAww.SetActive(false);
         this.boutonYes.SetActive(true);
         this.boutonNo.SetActive(true);
-        Text title = ((Text)(this.titleText.GetComponent<UnityEngine.UI.Text>()));
+        Text title = this.titleText.GetComponent<UnityEngine.UI.Text>();
         title.text = "vote:";
-        Text body = ((Text)(this.bodyText.GetComponent<UnityEngine.UI.Text>()));
+        Text body = this.bodyText.GetComponent<UnityEngine.UI.Text>();
         if (addcolor == 2)
         {
             body.text = " do you want to \n add a red cpu?";
@@ -157,9 +157,9 @@ public class NoticeMNGR : UnityEngine.MonoBehaviour
         this.boutonAww.SetActive(false);
         this.boutonYes.SetActive(true);
         this.boutonNo.SetActive(true);
-        Text title = ((Text)(this.titleText.GetComponent<UnityEngine.UI.Text>()));
+        Text title = this.titleText.GetComponent<UnityEngine.UI.Text>();
         title.text = "vote:";
-        Text body = ((Text)(this.bodyText.GetComponent<UnityEngine.UI.Text>()));
+        Text body = this.bodyText.GetComponent<UnityEngine.UI.Text>();
         if (addcolor == 2)
         {
             body.text = " do you want to \n remove a red cpu?";
@@ -200,9 +200,9 @@ public class NoticeMNGR : UnityEngine.MonoBehaviour
         this.boutonAww.SetActive(false);
         this.boutonYes.SetActive(true);
         this.boutonNo.SetActive(true);
-        Text title = ((Text)(this.titleText.GetComponent<UnityEngine.UI.Text>()));
+        Text title = this.titleText.GetComponent<UnityEngine.UI.Text>();
         title.text = "vote:";
-        Text body = ((Text)(this.bodyText.GetComponent<UnityEngine.UI.Text>()));
+        Text body = this.bodyText.GetComponent<UnityEngine.UI.Text>();
         body.text = " do you want to \n reset the game?";
     }
 
@@ -219,9 +219,9 @@ public class NoticeMNGR : UnityEngine.MonoBehaviour
         this.boutonAww.SetActive(true);
         this.boutonYes.SetActive(false);
         this.boutonNo.SetActive(false);
-        Text title = ((Text)(this.titleText.GetComponent<UnityEngine.UI.Text>()));
+        Text title = this.titleText.GetComponent<UnityEngine.UI.Text>();
         title.text = "thanks!";
-        Text body = ((Text)(this.bodyText.GetComponent<UnityEngine.UI.Text>()));
+        Text body = this.bodyText.GetComponent<UnityEngine.UI.Text>();
         body.text = " your vote has been cast\n:)";
     }
 
@@ -238,9 +238,9 @@ public class NoticeMNGR : UnityEngine.MonoBehaviour
         this.boutonAww.SetActive(false);
         this.boutonYes.SetActive(false);
         this.boutonNo.SetActive(false);
-        Text title = ((Text)(this.titleText.GetComponent<UnityEngine.UI.Text>()));
+        Text title = this.titleText.GetComponent<UnityEngine.UI.Text>();
         title.text = "wait!";
-        Text body = ((Text)(this.bodyText.GetComponent<UnityEngine.UI.Text>()));
+        Text body = this.bodyText.GetComponent<UnityEngine.UI.Text>();
         body.text = " as you\'re the host, \n quitting will stop \n everyone\'s game.";
     }
 
@@ -257,9 +257,9 @@ public class NoticeMNGR : UnityEngine.MonoBehaviour
         this.boutonAww.SetActive(true);
         this.boutonYes.SetActive(false);
         this.boutonNo.SetActive(false);
-        Text title = ((Text)(this.titleText.GetComponent<UnityEngine.UI.Text>()));
+        Text title = this.titleText.GetComponent<UnityEngine.UI.Text>();
         title.text = "sorry!";
-        Text body = ((Text)(this.bodyText.GetComponent<UnityEngine.UI.Text>()));
+        Text body = this.bodyText.GetComponent<UnityEngine.UI.Text>();
         body.text = " the connection \n to the host was lost. \n returning to lobby :(";
     }
 
@@ -276,9 +276,9 @@ public class NoticeMNGR : UnityEngine.MonoBehaviour
         this.boutonAww.SetActive(true);
         this.boutonYes.SetActive(false);
         this.boutonNo.SetActive(false);
-        Text title = ((Text)(this.titleText.GetComponent<UnityEngine.UI.Text>()));
+        Text title = this.titleText.GetComponent<UnityEngine.UI.Text>();
         title.text = "sorry!";
-        Text body = ((Text)(this.bodyText.GetComponent<UnityEngine.UI.Text>()));
+        Text body = this.bodyText.GetComponent<UnityEngine.UI.Text>();
         body.text = " the host player \n chose not to replay. \n returning to lobby!";
     }
 
@@ -289,18 +289,18 @@ public class NoticeMNGR : UnityEngine.MonoBehaviour
 
     public virtual void RandomPinColor(UnityEngine.GameObject target)
     {
-        UnityEngine.Renderer rend = ((UnityEngine.Renderer)(target.GetComponent<UnityEngine.Renderer>()));
-        UnityEngine.Color thecolor = UnityEngine.Random.ColorHSV(((float)(0)), 1f, 0.6f, 0.7f, 0.6f, 0.8f, 1f, 1f);
+        UnityEngine.Renderer rend = target.GetComponent<UnityEngine.Renderer>();
+        UnityEngine.Color thecolor = UnityEngine.Random.ColorHSV(0f, 1f, 0.6f, 0.7f, 0.6f, 0.8f, 1f, 1f);
         rend.sharedMaterial.SetColor("_Color3", thecolor);
-        thecolor = UnityEngine.Random.ColorHSV(((float)(0)), 1f, 0.6f, 0.7f, 0.6f, 0.8f, 1f, 1f);
+        thecolor = UnityEngine.Random.ColorHSV(0f, 1f, 0.6f, 0.7f, 0.6f, 0.8f, 1f, 1f);
         rend.sharedMaterial.SetColor("_Color4", thecolor);
     }
 
     public virtual void ReadyVoteNotice()
     {
-        Text title = ((Text)(this.titleText.GetComponent<UnityEngine.UI.Text>()));
+        Text title = this.titleText.GetComponent<UnityEngine.UI.Text>();
         title.text = "yeah:";
-        Text body = ((Text)(this.bodyText.GetComponent<UnityEngine.UI.Text>()));
+        Text body = this.bodyText.GetComponent<UnityEngine.UI.Text>();
         body.text = " hoho \n haha ";
     }
 

@@ -31,7 +31,7 @@ public class NumberToggler : UnityEngine.MonoBehaviour
     public virtual void Start()
     {
         this.nowdisplayed = this.min;
-        Text tex = ((Text)(this.GetComponent<UnityEngine.UI.Text>()));
+        Text tex = this.GetComponent<UnityEngine.UI.Text>();
         tex.text = System.Convert.ToString(this.min);
         this.okCheck.SendMessage("UpdateTentativeCode", (this.nowdisplayed * this.magnitude));
         return;
@@ -45,7 +45,7 @@ public class NumberToggler : UnityEngine.MonoBehaviour
             this.nowdisplayed = this.min;
         }
 
-        Text tex = ((Text)(this.GetComponent<UnityEngine.UI.Text>()));
+        Text tex = this.GetComponent<UnityEngine.UI.Text>();
         tex.text = System.Convert.ToString(this.nowdisplayed);
         this.okCheck.SendMessage("UpdateTentativeCode", (this.nowdisplayed * this.magnitude));
     }
@@ -58,7 +58,7 @@ public class NumberToggler : UnityEngine.MonoBehaviour
             this.nowdisplayed = this.max;
         }
 
-        Text tex = ((Text)(this.GetComponent<UnityEngine.UI.Text>()));
+        Text tex = this.GetComponent<UnityEngine.UI.Text>();
         tex.text = System.Convert.ToString(this.nowdisplayed);
         this.okCheck.SendMessage("UpdateTentativeCode", (this.nowdisplayed * this.magnitude));
     }

@@ -21,7 +21,7 @@ public class ObjClick : UnityEngine.MonoBehaviour
     {
         this.gizmoColor = UnityEngine.Color.grey;
         this.longueur = 4;
-        this.stonePos = new UnityEngine.Vector3(((float)(0)), ((float)(0)), -2.5f);
+        this.stonePos = new UnityEngine.Vector3(0f, 0f, -2.5f);
     }
 
     public virtual void OnDrawGizmos()
@@ -38,7 +38,7 @@ public class ObjClick : UnityEngine.MonoBehaviour
 
     public virtual void Activate()
     {
-        this.gizmoColor = new UnityEngine.Color(0.8f, ((float)(0)), 0.3f, 0.5f);
+        this.gizmoColor = new UnityEngine.Color(0.8f, 0f, 0.3f, 0.5f);
         this.slingObject.position = (this.transform.position + (UnityEngine.Vector3.forward * this.longueur * -0.5f));
         this.slingObject.SendMessage("SwitchSling", true);
         this.transform.parent.SendMessage("PlacePlayStone", (this.transform.position + this.stonePos));

@@ -104,7 +104,7 @@ public class OffsetOnClick : UnityEngine.MonoBehaviour
 
     public virtual void OnValidate()
     {
-        this.rendC = ((UnityEngine.Renderer)(this.GetComponent<UnityEngine.Renderer>()));
+        this.rendC = this.GetComponent<UnityEngine.Renderer>();
         if (this.offsetOnClick)
         {
             this.slideOnClick = false;
@@ -140,8 +140,8 @@ public class OffsetOnClick : UnityEngine.MonoBehaviour
 
     public virtual void Awake()
     {
-        this.rendC = ((UnityEngine.Renderer)(this.GetComponent<UnityEngine.Renderer>()));
-        this.source = ((UnityEngine.AudioSource)(this.GetComponent<UnityEngine.AudioSource>()));
+        this.rendC = this.GetComponent<UnityEngine.Renderer>();
+        this.source = this.GetComponent<UnityEngine.AudioSource>();
         this.recovering = (this.recoverTime + 0.1f);
         if (!this.scaleBySizeInstead)
         {

@@ -37,12 +37,12 @@ public class OffsettextureOnce : UnityEngine.MonoBehaviour
     {
         if (onoff)
         {
-            this.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset = (this.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset + new UnityEngine.Vector2(((float)(0)), this.scrollAmountV));
+            this.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset = (this.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset + new UnityEngine.Vector2(0f, this.scrollAmountV));
         }
 
         else
         {
-            this.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset = (this.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset - new UnityEngine.Vector2(((float)(0)), this.scrollAmountV));
+            this.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset = (this.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset - new UnityEngine.Vector2(0f, this.scrollAmountV));
         }
     }
 
@@ -50,12 +50,12 @@ public class OffsettextureOnce : UnityEngine.MonoBehaviour
     {
         if (onoff)
         {
-            this.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset = new UnityEngine.Vector2(((float)(0)), this.scrollAmountV);
+            this.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset = new UnityEngine.Vector2(0f, this.scrollAmountV);
         }
 
         else
         {
-            this.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset = (-new UnityEngine.Vector2(((float)(0)), this.scrollAmountV));
+            this.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset = (-new UnityEngine.Vector2(0f, this.scrollAmountV));
         }
     }
 
@@ -63,12 +63,12 @@ public class OffsettextureOnce : UnityEngine.MonoBehaviour
     {
         if (onoff)
         {
-            this.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset = new UnityEngine.Vector2(((float)(0)), this.scrollAmountV);
+            this.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset = new UnityEngine.Vector2(0f, this.scrollAmountV);
         }
 
         else
         {
-            this.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset = new UnityEngine.Vector2(((float)(0)), ((float)(0)));
+            this.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset = new UnityEngine.Vector2(0f, 0f);
         }
     }
 
@@ -93,7 +93,7 @@ public class OffsettextureOnce : UnityEngine.MonoBehaviour
 
     public virtual void ScrollU(float offset)
     {
-        this.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset = (this.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset + new UnityEngine.Vector2((this.unsurdeux * offset), ((float)(0))));
+        this.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset = (this.GetComponent<UnityEngine.Renderer>().material.mainTextureOffset + new UnityEngine.Vector2((this.unsurdeux * offset), 0f));
         this.unsurdeux *= -1;
     }
 

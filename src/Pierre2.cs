@@ -57,14 +57,14 @@ public class Pierre2 : MonoBehaviour
     
     public virtual void Start ()
     {
-        gridscript = (GameArrayGizmo) this.grid.GetComponent(typeof(GameArrayGizmo));
+        gridscript = this.grid.GetComponent<GameArrayGizmo>();
         gridColumns = gridscript.colonnes;
         gridLines = gridscript.lignes;
         blocksize = gridscript.blockSize;
         croco = gridscript.crocoObj;
-        crocoscript = (CrocoCrawler) croco.GetComponent(typeof(CrocoCrawler));
-        maxX = (float)gridLines * blocksize - 0.001f;
-        maxZ = (float)gridColumns * blocksize - blocksize - 0.001f;
+        crocoscript = croco.GetComponent<CrocoCrawler>();
+        maxX = gridLines * blocksize - 0.001f;
+        maxZ = gridColumns * blocksize - blocksize - 0.001f;
         distToWall = murZ - maxZ;
     }
 
@@ -78,7 +78,7 @@ public class Pierre2 : MonoBehaviour
         {
             crashStone = result.transform;
             DistToCrash = result.distance - (radius + 0.01f);
-            Obscript = (Pierre2) crashStone.GetComponent(typeof(Pierre2));
+            Obscript = crashStone.GetComponent<Pierre2>();
 
         }
         else
@@ -330,7 +330,7 @@ public class Pierre2 : MonoBehaviour
         else
         {
 
-            SphereCollider moncolleder = (SphereCollider)GetComponent(typeof(SphereCollider));
+            SphereCollider moncolleder = GetComponent<SphereCollider>();
             moncolleder.enabled = false;
 
 

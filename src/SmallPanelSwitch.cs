@@ -22,7 +22,7 @@ public class SmallPanelSwitch : MonoBehaviour {
 	//--------------------------------------------------------------------------------      	
 	/// <summary> {SmallPanelSwitch}.Awake[MonoBehaviour] - This function is called therefore it must exist </summary>
 	public void Awake () {
-		transform.transform.SendMessage("ScaleTexture", cycle[defaultindex]);
+		transform.SendMessage("ScaleTexture", cycle[defaultindex]);
 		nowtex = (defaultindex); //Time saver
 		scaleOri = new Vector3(defaultscale, defaultscale, defaultscale);
 		source = GetComponent<AudioSource>();
@@ -38,13 +38,13 @@ public class SmallPanelSwitch : MonoBehaviour {
 	public void Click () {
 		if (cycle != null) {
 			if (nowtex>(cycle.Length-2)) nowtex=0; else nowtex++;
-transform.transform.SendMessage("ScaleTexture", cycle[nowtex]);
+transform.SendMessage("ScaleTexture", cycle[nowtex]);
 			gameMNGR.SendMessage("ChangePlayerState", new Vector2(thisplayer, nowtex));
 			source.PlayOneShot(clicksound, 1.0f);
 		}
 	}
 	public void DisplayDefaultIndex () {
-		transform.transform.SendMessage("ScaleTexture", cycle[defaultindex]);
+		transform.SendMessage("ScaleTexture", cycle[defaultindex]);
 		gameMNGR.SendMessage("ChangePlayerState", new Vector2(thisplayer, defaultindex));
 		nowtex = defaultindex;
 		popping = false;

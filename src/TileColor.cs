@@ -13,7 +13,7 @@ public class TileColor : MonoBehaviour {
 	//--------------------------------------------------------------------------------      	
 	/// <summary> {TileColor}.Start[MonoBehaviour] - This function is called therefore it must exist </summary>
 	public void Start () {
-		MeshFilter mf = ((MeshFilter)GetComponent(typeof(MeshFilter)));
+		MeshFilter mf = GetComponent<MeshFilter>();
 		mesh  = mf.mesh;
 		meshcolors = new Color[mesh.vertexCount];
 VColorFill(Color.white);
