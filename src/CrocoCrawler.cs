@@ -205,7 +205,6 @@ public class CrocoCrawler : MonoBehaviour
 
 	public CrocoCrawler()
 	{
-		float startline = 1f;
 		restpos = Vector3.zero;
 		turnpos = Vector3.zero;
 		waitpos = Vector3.zero;
@@ -242,7 +241,7 @@ public class CrocoCrawler : MonoBehaviour
 		tgtfor = Vector3.zero;
 		pivotspeed = 2f;
 		finallookvec = Vector3.right;
-		maligne = (int)startline;
+		maligne = 1;
 		crocState = 3;
 		mutetail = true;
 	}

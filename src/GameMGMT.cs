@@ -155,8 +155,7 @@ public class GameMGMT : MonoBehaviour
 			{
 				yield return new WaitForSeconds(0.1f);
 				
-				GameObject[] gos = null;
-				gos = GameObject.FindGameObjectsWithTag("Stone");
+				GameObject[] gos = GameObject.FindGameObjectsWithTag("Stone");
 				remainingstones = gos.Length;
 			}
 			
@@ -171,8 +170,7 @@ public class GameMGMT : MonoBehaviour
 
 	public virtual void DestroyStones()
 	{
-		GameObject[] gos = null;
-		gos = GameObject.FindGameObjectsWithTag("Stone");
+		GameObject[] gos = GameObject.FindGameObjectsWithTag("Stone");
 		foreach (GameObject go in gos) Destroy(go);
 	}
 
@@ -180,8 +178,7 @@ public class GameMGMT : MonoBehaviour
 	{
 		int[] stonesArray = new int[75]; 
 		
-		GameObject[] gos = null;
-		gos = GameObject.FindGameObjectsWithTag("Stone");
+		GameObject[] gos = GameObject.FindGameObjectsWithTag("Stone");
 		int i = 0;
 		foreach (GameObject go in gos)
 		{
@@ -486,18 +483,16 @@ public class GameMGMT : MonoBehaviour
 
     public virtual void FCShieldOn()
     {
-	    float trans = -5;
 	    Vector3 transFC = shieldFlipchart.position;
-	    transFC.y = trans;
+	    transFC.y = -5;
 	    shieldFlipchart.position = transFC;
 	    
     }
     
     public virtual void FCShieldOff()
     {
-	    float trans = 0;
 	    Vector3 transFC = shieldFlipchart.position;
-	    transFC.y = trans;
+	    transFC.y = 0;
 	    shieldFlipchart.position = transFC;
     }
 
@@ -505,9 +500,8 @@ public class GameMGMT : MonoBehaviour
     {
 	    Camera.main.SendMessage("GoToFlipchart");
 
-	    float trans = 0;
 	    Vector3 transFB = shieldButton1.position;
-	    transFB.y = trans;
+	    transFB.y = 0;
 	    shieldButton1.position = transFB;
 	    
 	    FCShieldOn();
@@ -546,9 +540,8 @@ public class GameMGMT : MonoBehaviour
 		    shieldPoster.position = transFP;
 		    
 		    
-		    float trans = 0;
 		    Vector3 transFB = shieldButton1.position;
-		    transFB.y = trans;
+		    transFB.y = 0;
 		    shieldButton1.position = transFB;
 	    }
 	    else
@@ -564,9 +557,8 @@ public class GameMGMT : MonoBehaviour
 		    transFP.y = -5;
 		    shieldPoster.position = transFP;
 		    
-		    float trans = -5;
 		    Vector3 transFB = shieldButton1.position;
-		    transFB.y = trans;
+		    transFB.y = -5;
 		    shieldButton1.position = transFB;
 	    }
 	    
@@ -697,9 +689,8 @@ public class GameMGMT : MonoBehaviour
 		    transFP.y = -5;
 		    shieldPoster.position = transFP;
 		    
-		    float trans = -5;
 		    Vector3 transFB = shieldButton1.position;
-		    transFB.y = trans;
+		    transFB.y = -5;
 		    shieldButton1.position = transFB;
 		    cards.SendMessage("Msk2Transp", 0.5f);
 		    yield return new WaitForSeconds(0.4f);
@@ -710,9 +701,8 @@ public class GameMGMT : MonoBehaviour
 		    transFP.y = 0;
 		    shieldPoster.position = transFP;
 		    
-		    float trans = 0;
 		    Vector3 transFB = shieldButton1.position;
-		    transFB.y = trans;
+		    transFB.y = 0;
 		    shieldButton1.position = transFB;
 		    cards.SendMessage("Msk2Transp", 0.5f);
 		    yield return new WaitForSeconds(0.4f);
@@ -728,9 +718,8 @@ public class GameMGMT : MonoBehaviour
 	    transFP.y = 0;
 	    shieldPoster.position = transFP;
 	    
-	    float trans = 0;
 	    Vector3 transFB = shieldButton1.position;
-	    transFB.y = trans;
+	    transFB.y = 0;
 	    shieldButton1.position = transFB;
 
 	    compteur.BroadcastMessage("switchonlinemode", false);
@@ -847,29 +836,25 @@ public class GameMGMT : MonoBehaviour
     {
 	    if (up)
 	    {
-		    int trans = -5;
 		    Vector3 transT = shieldFlipchart.position;
-		    transT.y = trans;
+		    transT.y = -5;
 		    shieldFlipchart.position = transT;
 		    
 		    
-		    trans = -5;
 		    transT = shieldPoster.position;
-		    transT.y = trans;
+		    transT.y = -5;
 		    shieldPoster.position = transT;
 	    }
 	    else
 	    {
 		    
-		    int trans = 0;
 		    Vector3 transT = shieldFlipchart.position;
-		    transT.y = trans;
+		    transT.y = 0;
 		    shieldFlipchart.position = transT;
 		    
 		    
-		    trans = 0;
 		    transT = shieldPoster.position;
-		    transT.y = trans;
+		    transT.y = 0;
 		    shieldPoster.position = transT;
 	    }
     }
@@ -1071,9 +1056,8 @@ public class GameMGMT : MonoBehaviour
 
 	public virtual IEnumerator CountDownExit(float timelimit)
 	{
-		int trans = -5;
 		Vector3 transT = shieldPoster.position;
-		transT.y = trans;
+		transT.y = -5;
 		shieldPoster.position = transT;
 		
 		if (CountDowning)

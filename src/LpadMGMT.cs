@@ -362,7 +362,6 @@ public IEnumerator RequestLaunch(float tgtcell) {
 		rend.sharedMaterial.SetFloat("_Lane",hlLane*laneRatio+laneOffset);
 	}
   float thegaugefrac = thelength/(throwPow+minPow);
-  float thetime = thegaugefrac/speed;
    while (slingVal < thegaugefrac-0.15f || slingVal > thegaugefrac-0.1f) yield return null;
     cpuactive = false;
 	source.PlayOneShot(launchsound,1);
@@ -415,7 +414,6 @@ public IEnumerator RemoteLaunch (Vector3 launchdetails) {
 		activelane = (int)hlLane;
 	}
   float thegaugefrac = thelength/(throwPow+minPow);
-  float thetime = thegaugefrac/speed;
    while (slingVal < thegaugefrac-0.15f || slingVal > thegaugefrac-0.1f) yield return null;
     cpuactive = false;
 	source.PlayOneShot(launchsound,1);

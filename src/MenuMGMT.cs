@@ -221,49 +221,43 @@ public class MenuMGMT : MonoBehaviour
 	//Z AXIS (deux premieres visages)
 		if (sil1.localPosition.z < -0.025f)
 			{
-			float po = -0.05f;
 			Vector3 noup =  sil1.localPosition;
-			noup.z = po;
+			noup.z = -0.05f;
 			sil1.localPosition =  noup;
 			
 			}
 		else
 			{
-			float po = 0;
 			Vector3 noup =  sil1.localPosition;
 			
-			noup.z = po;
+			noup.z = 0;
 			sil1.localPosition =  noup;
 			}
 		
 		if (sil2.localPosition.z < -0.025f)
 			{
-			float po = -0.05f;
 			Vector3 noup =  sil2.localPosition;
-			noup.z = po;
+			noup.z = -0.05f;
 			sil2.localPosition =  noup;
 
 			}
 		else
 			{
-			float po = 0;
 			Vector3 noup =  sil2.localPosition;
-			noup.z = po;
+			noup.z = 0;
 			sil2.localPosition =  noup;
 			}
 	//Y AXIS (third creature)
 		if (sil3.localPosition.y < -0.025f)
 			{
-			float po = -0.05f;
 			Vector3 noup =  sil3.localPosition;
-			noup.y = po;
+			noup.y = -0.05f;
 			sil3.localPosition =  noup;
 			}
 		else
 			{
-			float po = 0;
 			Vector3 noup =  sil3.localPosition;
-			noup.y = po;
+			noup.y = 0;
 			sil3.localPosition =  noup;
 			}
 	}

@@ -80,13 +80,12 @@ public class OffsetOnClick : UnityEngine.MonoBehaviour
 
     public OffsetOnClick()
     {
-        float defaultSlideLimit = 4;
         this.URows = 2;
         this.VColumns = 2;
         this.cellSizeX = 1;
         this.cellSizeY = 1;
         this.fixedSlide = UnityEngine.Vector2.zero;
-        this.slideLimit = ((int)(defaultSlideLimit));
+        this.slideLimit = 4;
         this.relative = true;
         this.step = 1;
         this.stretch = true;

@@ -73,8 +73,7 @@ public class Pierre2 : MonoBehaviour
         int mask = 256;
         mask = ~mask;
         RaycastHit result = new RaycastHit();
-        bool flag = Physics.Raycast(transform.position, Vector3.forward * sens, out result, 15f, mask);
-        if (flag)
+        if (Physics.Raycast(transform.position, Vector3.forward * sens, out result, 15f, mask))
         {
             crashStone = result.transform;
             DistToCrash = result.distance - (radius + 0.01f);

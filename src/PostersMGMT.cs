@@ -7,27 +7,23 @@ public class PostersMGMT : MonoBehaviour {
 	public void Start () {
 	}
 	public void SwitchOnline () {
-		float switchtO = 20.0f ;
 		Vector3 pos = offlineposters.position;
-		pos.x = switchtO ;
+		pos.x = 20.0f ;
 		offlineposters.position = pos;
 		}
 	public void SwitchOffline () {
-		float switchtO = 0 ;
 		Vector3 pos = offlineposters.position;
-		pos.x = switchtO ;
+		pos.x = 0 ;
 		offlineposters.position = pos;
 		}
 	public void liftvote () {
-float up = 0 ;
 		Vector3 pos = votecollider.position;
-		pos.y = up ;
+		pos.y = 0 ;
 		votecollider.position = pos;
 		}
 	public void hidevote () {
-float down = 10.0f ;
 		Vector3 pos = votecollider.position;
-		pos.y = down ;
+		pos.y = 10.0f ;
 		votecollider.position = pos;
 		}
 	public void ReleaseNotice () {

@@ -80,14 +80,12 @@ public class ShowOL : MonoBehaviour {
 			yield return null;
 			timeranim -= Time.deltaTime * 1.5f;
 		}
-		int retrieve = -1;
 		Vector3 retrievepos = OLobj.localPosition;
-		retrievepos.z = retrieve;
+		retrievepos.z = -1;
 		OLobj.localPosition = retrievepos;
 		timeranim = 0;
-		float opaccolnull = 0;
 		Color colnull = rendBack.sharedMaterial.color;
-		colnull.a = opaccolnull;
+		colnull.a = 0;
 		rendBack.sharedMaterial.color = colnull;
 	}//end of coroutine
 	//================================================================================

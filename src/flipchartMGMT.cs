@@ -105,10 +105,8 @@ public class flipchartMGMT : MonoBehaviour
 	}
 	
 	public virtual void PopUpMenu () {
-		float xpos = 0;
-		
 		Vector3 position = menuObj.localPosition; 
-		position.y = xpos; 
+		position.y = 0; 
 		menuObj.localPosition = position;
 		
 		menuObj.BroadcastMessage("PopIt");
@@ -116,10 +114,8 @@ public class flipchartMGMT : MonoBehaviour
 	}
 	
 	public virtual void HideMenu () {
-		float xpos = 10;
-		
 		Vector3 position = menuObj.localPosition; 
-		position.y = xpos; 
+		position.y = 10; 
 		menuObj.localPosition = position;
 		
 		menuObj.BroadcastMessage("ShrinkIt");
@@ -270,18 +266,14 @@ public class flipchartMGMT : MonoBehaviour
 	}
 	
 	public virtual void ShowAndActivate () {
-		float xpos = oriXpos;
-		
 		Vector3 position = transform.position; 
-		position.x = xpos; 
+		position.x = oriXpos; 
 		transform.position = position; 
 	}
 	
 	public virtual void HideAndMute () {
-		float xpos = 10;
-		
 		Vector3 position = transform.position; 
-		position.x = xpos; 
+		position.x = 10; 
 		transform.position = position; 
 	}
 	
