@@ -74,7 +74,7 @@ public class GameMGMT : MonoBehaviour
 
 	private int previousnote;
 	private int spammed;
-	private bool SOO = true;
+	private bool onlineSceneSetUp = true;
 
 	private Vector3 colormap = Vector3.zero;
 
@@ -182,14 +182,14 @@ public class GameMGMT : MonoBehaviour
 		int i = 0;
 		foreach (GameObject go in gos)
 		{
-			int OneTransEncode = Mathf.RoundToInt(go.transform.position.z * 100) * 100;
-			int twoTransEncode = Mathf.FloorToInt(go.transform.position.x / 0.35f);
-			int threeTransEncode = Mathf.RoundToInt(go.transform.position.y * 1000);
+			int stoneCode = Mathf.RoundToInt(go.transform.position.z * 100) * 100;
+			int lane = Mathf.FloorToInt(go.transform.position.x / 0.35f);
+			int stonecol = Mathf.RoundToInt(go.transform.position.y * 1000);
 
-			OneTransEncode += twoTransEncode * 10 + threeTransEncode; 
+			stoneCode += lane * 10 + stonecol; 
 			if (!(go.transform.position.z <= 0))
 			{
-				stonesArray[i] = OneTransEncode;
+				stonesArray[i] = stoneCode;
 				i++;
 			}
 
@@ -675,7 +675,7 @@ public class GameMGMT : MonoBehaviour
 	    mainLight.SendMessage("GameDir");
 	    SetupOfflineScene();
 	    
-	    SOO = false;
+	    onlineSceneSetUp = false;
 	    Camera.main.SendMessage("GoToGame", shownrule);
 
 	    if (!shownrule)
@@ -734,13 +734,13 @@ public class GameMGMT : MonoBehaviour
 	    if (skipToOnline)
 	    {
 		    SetupOnlineScene();
-		    SOO = true;
+		    onlineSceneSetUp = true;
 
 	    }
 	    else
 	    {
 		    SetupOfflineScene();
-		    SOO= false;
+		    onlineSceneSetUp= false;
 		    StartCoroutine(NewTurn());
 	    }
     }

@@ -59,7 +59,7 @@ public class LpadMGMT : MonoBehaviour {
 
 	private int speedstate = 0;
 	private float speedori = 1.5f;
-	private bool sas = false;
+	private bool samplingLane = false;
 	private bool cancelSamples = false;
 	private bool newlaneDest = false;
 	private bool resetlaneping = false;
@@ -117,7 +117,7 @@ public void ResetMe() {
 	cpudelay = 0;
 	cancelSamples = false;
 	newlaneDest = false;
-	sas = false;
+	samplingLane = false;
 	newlaneDest = false;
 	activelane = 5;
 	rend.sharedMaterial.SetFloat("_Lane",5*laneRatio+laneOffset);
@@ -131,7 +131,7 @@ public void ResetNW() {
 	loadedcol = 0;
 	cancelSamples = false;
 	newlaneDest = false;
-	sas = false;
+	samplingLane = false;
 	activelane = 5;
 	rend.sharedMaterial.SetFloat("_Lane",5*laneRatio+laneOffset);
 	resetlaneping = false;
@@ -506,15 +506,15 @@ public void freePlayer () {
 
 public IEnumerator SampleLaneNW(int lanetoping) {
 	lanetoreach = lanetoping;
-	if (sas) yield break;
-	sas = true;
+	if (samplingLane) yield break;
+	samplingLane = true;
 	float samplewindow = 0;
 	while (samplewindow < 0.5f) {
 		samplewindow += Time.deltaTime;
 		yield return null;
 	}
 	if (myLocalPlayer != null) myLocalPlayer.SendMessage("LaneSample",speedstate*10+lanetoreach);
-	sas = false;
+	samplingLane = false;
 }
 
 public IEnumerator LanePingDelivered (int speedandlane) {

@@ -54,8 +54,8 @@ public class MatchDispPanel : MonoBehaviour
             AffectSpriteToButton(prevPageButton, lArrowActive);
             EnableButton(prevPageButton, true);
         }
-        int num1 = Mathf.Min(textObjs.Length, matchesArray.Length);
-        for (int i = 0; i < num1; i++)
+        int shown = Mathf.Min(textObjs.Length, matchesArray.Length);
+        for (int i = 0; i < shown; i++)
         {
             Text component = textObjs[i].GetComponent<Text>();
             string text = "........0000";
@@ -67,32 +67,32 @@ public class MatchDispPanel : MonoBehaviour
             {
                 text = "........0000";
             }
-            string text2 = text.Remove(0, text.Length - 3);
-            string text3 = text.Substring(8, 1);
+            string passcode = text.Remove(0, text.Length - 3);
+            string players = text.Substring(8, 1);
             text = text.Substring(0, text.Length - 4);
-            if (text3 == "0")
+            if (players == "0")
             {
                 textObjs[i].transform.parent.SendMessage("AffectButtonSprite", (object)0);
             }
-            else if (text3 == "1")
+            else if (players == "1")
             {
                 textObjs[i].transform.parent.SendMessage("AffectButtonSprite", 1);
             }
-            else if (text3 == "2")
+            else if (players == "2")
             {
                 textObjs[i].transform.parent.SendMessage("AffectButtonSprite", 2);
             }
-            else if (text3 == "3")
+            else if (players == "3")
             {
                 textObjs[i].transform.parent.SendMessage("AffectButtonSprite", 3);
             }
             else
             {
                 textObjs[i].transform.parent.SendMessage("AffectButtonSprite", 4);
-                text2 = "001";
+                passcode = "001";
             }
-            textObjs[i].transform.parent.SendMessage("AssignOriginalName", text + text2);
-            if (text2 == "000")
+            textObjs[i].transform.parent.SendMessage("AssignOriginalName", text + passcode);
+            if (passcode == "000")
             {
                 component.text = text;
                 component.color = colorOpenMatch;
@@ -143,12 +143,12 @@ public class MatchDispPanel : MonoBehaviour
     public virtual void refreshPageTracker()
     {
         Text component = pagenumbertext.GetComponent<Text>();
-        int num1 = nowpage + 1;
-        if (maxpage < num1)
+        int pagenum = nowpage + 1;
+        if (maxpage < pagenum)
         {
-            maxpage = num1;
+            maxpage = pagenum;
         }
-        component.text = num1 + "/" + maxpage;
+        component.text = pagenum + "/" + maxpage;
     }
 
     public virtual void Update()

@@ -95,9 +95,9 @@ public class MboardMGMT : MonoBehaviour
 
     public virtual int ReadMC(float MessageCol)
     {
-        int num1 = Mathf.FloorToInt(MessageCol);
-        int num2 = Mathf.FloorToInt((MessageCol - num1) * 10);
-        return num1 * 4 + (num2 - 2);
+        int mainMessage = Mathf.FloorToInt(MessageCol);
+        int col = Mathf.FloorToInt((MessageCol - mainMessage) * 10);
+        return mainMessage * 4 + (col - 2);
     }
 
     public virtual IEnumerator PushStripMessage(float MessageCol)

@@ -58,7 +58,7 @@ public class MeshM2E : MonoBehaviour
     public virtual void  detectposes()  
     {
         // Starts below any non-negative red value, so vertex 0 begins pose 0.
-        float temp_tag = -0.1f;
+        float lastRed = -0.1f;
         int count = 0;
 
         for(int i = 0; i < zeroVertices.Length; i++)
@@ -69,10 +69,10 @@ public class MeshM2E : MonoBehaviour
                 // A pose starts wherever red rises above every earlier red, so poses must be
                 // tagged with strictly increasing red. For example, reds 0,0,0.5,0.5,1 give starts
                 // 0,2,4. The length of submeshes sets how many starts are filled.
-                if(mesh.colors[i].r > temp_tag)
+                if(mesh.colors[i].r > lastRed)
                 {
                     submeshes[count] = i;
-                    temp_tag = mesh.colors[i].r;
+                    lastRed = mesh.colors[i].r;
                     count++;
                 }
             }

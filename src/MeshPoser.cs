@@ -104,70 +104,68 @@ public class MeshPoser : MonoBehaviour {
 
 
 	//where numbers are compiled
-	//_ori is for the main compilation
-	//_ori2 is for the setup of the array from this compilation
 
 	public virtual  void CheckString (int PosesInd) {
 
-		string temp_ori = poses[PosesInd];
-		textSplit = temp_ori.Split(","[0]);	//make an array of the numbers of the string
-		int temp_ori2 = 0;	//temp caller for each number
-		string temp_ori3 = string.Empty;	//number of just the numbers in the string use this to setup poses struct
-		long temp_ori4 = 0;	//temp number of amount of numbers in the string
+		string entry = poses[PosesInd];
+		textSplit = entry.Split(","[0]);	//make an array of the numbers of the string
+		int value = 0;	//temp caller for each number
+		string formatted = string.Empty;	//number of just the numbers in the string use this to setup poses struct
+		long code = 0;	//temp number of amount of numbers in the string
 
 
 		//compile user numbers into one int for herksort
 		for (int w = 0; w < textSplit.Length; w++) {
 
-			int.TryParse(textSplit[w], out temp_ori2);
+			int.TryParse(textSplit[w], out value);
 
 			if (w<1) {
-				temp_ori3 = temp_ori2.ToString();
-				temp_ori4 += temp_ori2+10;
+				formatted = value.ToString();
+				code += value+10;
 				
 			} else {
 				
-				temp_ori3 = temp_ori3 + (","+temp_ori2.ToString());
+				formatted = formatted + (","+value.ToString());
 				
-				temp_ori4 *= 100;
-				temp_ori4 += temp_ori2+10;
+				code *= 100;
+				code += value+10;
 			}
 		}
 
-		poses[PosesInd] = temp_ori3;
-		posesToInt[PosesInd] = temp_ori4;
+		poses[PosesInd] = formatted;
+		posesToInt[PosesInd] = code;
 	}
 
 
 	public virtual  void CheckStringAnim (int animInd) {
 
-		string temp_ori = anims[animInd];
-		textSplit = temp_ori.Split(","[0]);	//make an array of the numbers of the string
-		int temp_ori2 = 0;	//temp caller for each number
-		string temp_ori3 = string.Empty;	//number of just the numbers in the string use this to setup poses struct
-		long temp_ori4 = 0;	//temp number of amount of numbers in the string
+		string entry = anims[animInd];
+		textSplit = entry.Split(","[0]);	//make an array of the numbers of the string
+		int value = 0;	//temp caller for each number
+		string formatted = string.Empty;	//number of just the numbers in the string use this to setup poses struct
+		long code = 0;	//temp number of amount of numbers in the string
 
 
 
 		//compile user numbers into one int for herksort
 		for (int w = 0; w < textSplit.Length; w++) {
 			
-			int.TryParse(textSplit[w], out temp_ori2);
+			int.TryParse(textSplit[w], out value);
 			
 			if (w<1) {
-				temp_ori3 = temp_ori2.ToString();
-				temp_ori4 += temp_ori2+100;
+				formatted = value.ToString();
+				code += value+100;
 				
 			} else {
 				
-				temp_ori3 = temp_ori3 + (","+temp_ori2.ToString());
+				formatted = formatted + (","+value.ToString());
 				
-				temp_ori4 *= 1000;
-				temp_ori4 += temp_ori2+100;
+				code *= 1000;
+				code += value+100;
 			}
 		}
-		anims[animInd] = temp_ori3;
-		animsToInt[animInd] = temp_ori4;
+		anims[animInd] = formatted;
+		animsToInt[animInd] = code;
 	}
 
 
@@ -197,10 +195,10 @@ public class MeshPoser : MonoBehaviour {
 		//and get ready to load that number out of poseInt
 		do {
 
-			int temp_ori5 = (int)(poseInt %100);	//get the lowest number in poseInt			
+			int digits = (int)(poseInt %100);	//get the lowest number in poseInt			
 			numbHowManyIndex --;	//step for array setting details
 			
-			tempPlaying[numbHowManyIndex] = temp_ori5 - 10;	//add number after removing 10, to show we got how much 10ths and remove it		
+			tempPlaying[numbHowManyIndex] = digits - 10;	//add number after removing 10, to show we got how much 10ths and remove it		
 			poseInt /= 100;			//move down to find next number
 			
 		} while (numbHowManyIndex>0);
@@ -213,16 +211,16 @@ public class MeshPoser : MonoBehaviour {
 
 		for (int w = 0; w < tempPlaying.Length; w++) {
 
-			int temp_ori5 = tempPlaying[w];
-			int temp_ori6 = submeshes[temp_ori5];
-			int temp_ori7 = 0;
-			if (temp_ori5<submeshes.Length-1) {
-				temp_ori7 = submeshes[temp_ori5+1]+1;
+			int part = tempPlaying[w];
+			int fromVert = submeshes[part];
+			int toVert = 0;
+			if (part<submeshes.Length-1) {
+				toVert = submeshes[part+1]+1;
 			} else {
-				temp_ori7 = zeroVertices.Length;
+				toVert = zeroVertices.Length;
 			}
 
-			for (int x = temp_ori6; x < temp_ori7; x++) {
+			for (int x = fromVert; x < toVert; x++) {
 				modedVertices[x] = oriVertices[x];
 			}
 		}
@@ -255,10 +253,10 @@ public class MeshPoser : MonoBehaviour {
 		//and get ready to load that number out of poseInt
 		do {
 			
-			int temp_ori5 = (int)(poseInt %100);	//get the lowest number in poseInt			
+			int digits = (int)(poseInt %100);	//get the lowest number in poseInt			
 			numbHowManyIndex --;	//step for array setting details
 			
-			tempPlaying[numbHowManyIndex] = temp_ori5 - 10;	//add number after removing 10, to show we got how much 10ths and remove it		
+			tempPlaying[numbHowManyIndex] = digits - 10;	//add number after removing 10, to show we got how much 10ths and remove it		
 			poseInt /= 100;			//move down to find next number
 			
 		} while (numbHowManyIndex>0);
@@ -271,16 +269,16 @@ public class MeshPoser : MonoBehaviour {
 
 		for (int w = 0; w < tempPlaying.Length; w++) {
 			
-			int temp_ori5 = tempPlaying[w];
-			int temp_ori6 = submeshes[temp_ori5];
-			int temp_ori7 = 0;
-			if (temp_ori5<submeshes.Length-1) {
-				temp_ori7 = submeshes[temp_ori5+1]+1;
+			int part = tempPlaying[w];
+			int fromVert = submeshes[part];
+			int toVert = 0;
+			if (part<submeshes.Length-1) {
+				toVert = submeshes[part+1]+1;
 			} else {
-				temp_ori7 = zeroVertices.Length;
+				toVert = zeroVertices.Length;
 			}
 			
-			for (int x = temp_ori6; x < temp_ori7; x++) {
+			for (int x = fromVert; x < toVert; x++) {
 				modedVertices[x] = zeroVertices[x];
 			}
 		}
@@ -313,10 +311,10 @@ public class MeshPoser : MonoBehaviour {
 		//and get ready to load that number out of animInt
 		do {
 			
-			int temp_ori5 = (int)(animInt %1000);	//get the lowest number in animInt			
+			int digits = (int)(animInt %1000);	//get the lowest number in animInt			
 			numbHowManyIndex --;	//step for array setting details
 			
-			playingArray[numbHowManyIndex] = temp_ori5 - 100;	//add number after removing 100, to show we got how much 1000ths and remove it		
+			playingArray[numbHowManyIndex] = digits - 100;	//add number after removing 100, to show we got how much 1000ths and remove it		
 			animInt /= 1000;			//move down to find next number
 			
 		} while (numbHowManyIndex>0);
