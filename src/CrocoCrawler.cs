@@ -303,8 +303,8 @@ public class CrocoCrawler : MonoBehaviour
 		// = tan(foldangl) * fillet, and the arc sweeps 2 * bisangl radians. For a right-angle
 		// corner with fillet 0.2: foldangl = pi/4, rayon = 0.2, circloc ≈ 0.314.
 		float foldangl = Vector3.Angle(seg1, -seg2) * 0.5f;
-		foldangl *= (float)Math.PI / 180f;
-		bisangl = (float)Math.PI * 0.5f - foldangl;
+		foldangl *= Mathf.Deg2Rad;
+		bisangl = Mathf.PI * 0.5f - foldangl;
 		rayon = Mathf.Tan(foldangl) * fillet;
 		circloc = bisangl * 2 * rayon;
 		seg2N = seg2.normalized;

@@ -339,7 +339,7 @@ public IEnumerator RequestLaunch(float tgtcell) {
    themiss *= 0.01f;
    
    
-   float thelength = Mathf.Abs(defaultStonePos.z) + 0.35f*thecolumn + 0.175f + themiss;
+   float thelength = Mathf.Abs(defaultStonePos.z) + blocksize*thecolumn + blocksize*0.5f + themiss;
    thelength -= 0.3f*prevstones;
    
    if (cleanLaunch) {

@@ -298,9 +298,9 @@ public class Pierre2 : MonoBehaviour
                 curindex = 0;
                 curindex = FindIndex();
 
-                float macol = transform.position.z / 0.35f;
+                float macol = transform.position.z / blocksize;
                 float madeci = macol - Mathf.FloorToInt(macol);
-                madeci *= 0.35f;
+                madeci *= blocksize;
                 madeci *= 100;
                 madeci = Mathf.RoundToInt(madeci);
                 madeci *= 0.01f;
