@@ -38,21 +38,20 @@ public class MenuButton : MonoBehaviour
             yield break;
         }
         resulting = true;
-        byte action = actionType;
-        if (action == 2)
+        if (actionType == 2)
         {
             Deactivate();
             deactivclick = true;
             Application.Quit();
         }
-        else if (action == 1)
+        else if (actionType == 1)
         {
             gameMGMT.SendMessage("GoToGame", SendMessageOptions.DontRequireReceiver);
             Deactivate();
             deactivclick = true;
             yield return new WaitForSeconds(1);
         }
-        else if (action == 0)
+        else if (actionType == 0)
         {
             MonoBehaviour.print("clicked on" + transform.name + " , No action");
             Deactivate();

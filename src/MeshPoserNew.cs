@@ -423,7 +423,7 @@ public class MeshPoserNew : MonoBehaviour
 				{
 					ShowPoseInvert(playingArray[j]);
 				}
-				yield return new WaitForSeconds((float)playingArray[j + 1] * 0.1f);
+				yield return new WaitForSeconds(playingArray[j + 1] * 0.1f);
 			}
 			break;
 		case 2:
@@ -440,7 +440,7 @@ public class MeshPoserNew : MonoBehaviour
 					{
 						ShowPoseInvert(playingArray[j]);
 					}
-					yield return new WaitForSeconds((float)playingArray[j + 1] * 0.1f);
+					yield return new WaitForSeconds(playingArray[j + 1] * 0.1f);
 				}
 				for (j = playingArray.Length - 2; j > 1; j -= 2)
 				{
@@ -452,7 +452,7 @@ public class MeshPoserNew : MonoBehaviour
 					{
 						ShowPoseInvert(playingArray[j]);
 					}
-					yield return new WaitForSeconds((float)playingArray[j + 1] * 0.1f);
+					yield return new WaitForSeconds(playingArray[j + 1] * 0.1f);
 				}
 			}
 			break;
@@ -470,7 +470,7 @@ public class MeshPoserNew : MonoBehaviour
 					{
 						ShowPoseInvert(playingArray[j]);
 					}
-					yield return new WaitForSeconds((float)playingArray[j + 1] * 0.1f);
+					yield return new WaitForSeconds(playingArray[j + 1] * 0.1f);
 				}
 			}
 			break;
@@ -488,7 +488,7 @@ public class MeshPoserNew : MonoBehaviour
 					{
 						ShowPoseInvert(playingArray[j]);
 					}
-					yield return new WaitForSeconds((float)playingArray[j + 1] * 0.1f);
+					yield return new WaitForSeconds(playingArray[j + 1] * 0.1f);
 				}
 			}
 			break;
@@ -599,13 +599,12 @@ public class MeshPoserNew : MonoBehaviour
 				continue;
 			}
 			Vector3 vertex = oriVertices[i];
-			if (vertex.z <= (float)lastZ)
+			if (vertex.z <= lastZ)
 			{
 				continue;
 			}
 			submeshes[found] = i;
-			Vector3 separator = oriVertices[i];
-			lastZ = separator.z;
+			lastZ = vertex.z;
 			found++;
 		}
 		Array.Resize(ref submeshes, found);

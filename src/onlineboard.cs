@@ -44,8 +44,7 @@ public class onlineboard : MonoBehaviour
             atBoard = false;
         }
         // A value of 1 opens join, 0 opens create, and any other value only logs.
-        var action = actionType;
-        if (action == 1) {
+        if (actionType == 1) {
             gameMGMT.SendMessage("GoToJoin", SendMessageOptions.DontRequireReceiver);
             if (atBoard) {
                 joinCanvas.SendMessage("ResetCanvas");
@@ -59,7 +58,7 @@ public class onlineboard : MonoBehaviour
                 NetworkMGMT.SendMessage("AskMatchList", (object)0);
             }
         }
-        else if (action == 0) {
+        else if (actionType == 0) {
             gameMGMT.SendMessage("GoToCreate", SendMessageOptions.DontRequireReceiver);
             if (atBoard) {
                 createCanvas.SendMessage("ResetCanvas");
