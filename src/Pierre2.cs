@@ -329,8 +329,8 @@ public class Pierre2 : MonoBehaviour
         else
         {
 
-            SphereCollider moncolleder = GetComponent<SphereCollider>();
-            moncolleder.enabled = false;
+            SphereCollider moncollider = GetComponent<SphereCollider>();
+            moncollider.enabled = false;
 
 
             if (endturn == false && cBlocked == false)
